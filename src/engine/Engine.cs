@@ -1,8 +1,6 @@
 namespace com.alrania.engine
 {
 	using com.alrania.engine.adapters;
-	using com.alrania.engine.adapters.input;
-	using com.alrania.engine.adapters.resources;
 	using com.alrania.engine.audio;
 	using com.alrania.engine.background;
 	using com.alrania.engine.font;

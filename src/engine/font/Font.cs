@@ -1,7 +1,5 @@
-using com.alrania.games.knightslash;
 using com.alrania.engine.adapters;
 using com.alrania.engine.util;
-using com.alrania.engine.@interface;
 
 namespace com.alrania.engine.font
 {

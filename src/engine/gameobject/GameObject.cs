@@ -352,7 +352,7 @@ namespace com.alrania.engine.gameobject
 						             y + shadowY, 
 						             0, 0, rotation, 1, 1,
 						             shadowAlpha,
-						             shadowScale.x, shadowScale.y, shadowZ, shadowColor.r, shadowColor.g, shadowColor.b);
+						             shadowScale.x, shadowScale.y, shadowZ, shadowColor.r, shadowColor.g, shadowColor.b, false);
 					else
 						animatedObject.draw(x + shadowX, y + shadowY, rotation, shadowScale, animationRunnerVariables, mirrored, frameInterpolator, shadowColor.r, shadowColor.g, shadowColor.b, shadowAlpha, false, shadowZ, gameObjectManager);
 				}

@@ -84,72 +84,72 @@ namespace com.alrania.engine.input
 		
 		public virtual bool getLeftButton()
 		{
-			return button[WindowInputHelper.INPUT_LEFT];
+			return button[WindowInputHelper.LEFT];
 		}
 		
 		public virtual bool getRightButton()
 		{
-			return button[WindowInputHelper.INPUT_RIGHT];
+			return button[WindowInputHelper.RIGHT];
 		}
 		
 		public virtual bool getUpButton()
 		{
-			return button[WindowInputHelper.INPUT_UP];
+			return button[WindowInputHelper.UP];
 		}
 		
 		public virtual bool getDownButton()
 		{
-			return button[WindowInputHelper.INPUT_DOWN];
+			return button[WindowInputHelper.DOWN];
 		}
 		
 		public virtual bool getFireButton1()
 		{
-			return button[WindowInputHelper.INPUT_FIRE1];
+			return button[WindowInputHelper.FIRE_1];
 		}
 		
 		public virtual bool getFireButton2()
 		{
-			return button[WindowInputHelper.INPUT_FIRE2];
+			return button[WindowInputHelper.FIRE_2];
 		}
 		
 		public virtual bool getFireButton3()
 		{
-			return button[WindowInputHelper.INPUT_FIRE3];
+			return button[WindowInputHelper.FIRE_3];
 		}
 		
 		public virtual bool getFireButton4()
 		{
-			return button[WindowInputHelper.INPUT_FIRE4];
+			return button[WindowInputHelper.FIRE_4];
 		}
 		
 		public virtual bool getFireButton5()
 		{
-			return button[WindowInputHelper.INPUT_FIRE5];
+			return button[WindowInputHelper.FIRE_5];
 		}
 		
 		public virtual bool getFireButton6()
 		{
-			return button[WindowInputHelper.INPUT_FIRE6];
+			return button[WindowInputHelper.FIRE_6];
 		}
 		
 		public virtual bool getFireButton7()
 		{
-			return button[WindowInputHelper.INPUT_FIRE7];
+			return button[WindowInputHelper.FIRE_7];
 		}
 		
 		public virtual bool getFireButton8()
 		{
-			return button[WindowInputHelper.INPUT_FIRE8];
+			return button[WindowInputHelper.FIRE_8];
 		}
 		
 		public virtual bool getStartButton()
 		{
-			return button[WindowInputHelper.INPUT_START];
+			return button[WindowInputHelper.START];
 		}
 		
 		public virtual bool getBackButton()
 		{
-			return button[WindowInputHelper.INPUT_BACK];
+			return button[WindowInputHelper.BACK];
 		}
 		
 		/// <summary>

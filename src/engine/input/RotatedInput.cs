@@ -49,7 +49,7 @@ namespace com.alrania.engine.input
 		public virtual bool getRotatedPressed(WindowInputHelper helper, int button, int rotation)
 		{
 			// Mouse buttons and higher indices bypass rotation.
-			if (button >= WindowInputHelper.MOUSE_LEFT_BUTTON)
+			if (button >= WindowInputHelper.FIRE_1)
 			{
 				return helper.button[button];
 			}
@@ -58,7 +58,7 @@ namespace com.alrania.engine.input
 		
 		public virtual bool getRotatedUnrepeat(WindowInputHelper helper, int button, int rotation)
 		{
-			if (button >= WindowInputHelper.MOUSE_LEFT_BUTTON)
+			if (button >= WindowInputHelper.FIRE_1)
 			{
 				return helper.buttonUnrepeat[button];
 			}

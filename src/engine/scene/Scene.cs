@@ -128,7 +128,7 @@ namespace com.alrania.engine.scene
 				// gameObjectFilename stays unset.
 				if(objectType == 1) {
 					gameObjectProperties = new GameObjectProperties();
-					gameObjectProperties.type = ObjectType.GROUP;
+					gameObjectProperties.type = GameObjectManager.NON_INTERACITVE;
 					gameObjectProperties.animatedObject = animatedObjects.add(objectName);
 				} else {
 					gameObjectProperties = gameObjectPropertiesCollection.get(objectName);
@@ -216,17 +216,17 @@ namespace com.alrania.engine.scene
 				xCheckDisabled) {
 				if(goi.startPosition.y > tmpCameraPos.y && goi.startPosition.y < tmpCameraPos.y + tmpCameraSize.y ||
 					yCheckDisabled) {
-					if(goi.activationCameraSide == CameraSide.ALL)
+					if(goi.activationCameraSide == GameObjectInit.ALL)
 						return true;
 					// Side flags can be combined. Each flag needs the object still to lie beyond
 					// that camera edge, so it enters from that side.
-					if((goi.activationCameraSide & CameraSide.LEFT) != 0 && goi.startPosition.x + goi.activationPadding <= engineCallback.getBackgroundPosition().x)
+					if((goi.activationCameraSide & GameObjectInit.LEFT) != 0 && goi.startPosition.x + goi.activationPadding <= engineCallback.getBackgroundPosition().x)
 						return true;
-					if((goi.activationCameraSide & CameraSide.RIGHT) != 0 && goi.startPosition.x - goi.activationPadding >= engineCallback.getBackgroundPosition().x + cameraSize.x)
+					if((goi.activationCameraSide & GameObjectInit.RIGHT) != 0 && goi.startPosition.x - goi.activationPadding >= engineCallback.getBackgroundPosition().x + cameraSize.x)
 						return true;
-					if((goi.activationCameraSide & CameraSide.TOP) != 0 && goi.startPosition.y + goi.activationPadding <= engineCallback.getBackgroundPosition().y)
+					if((goi.activationCameraSide & GameObjectInit.UP) != 0 && goi.startPosition.y + goi.activationPadding <= engineCallback.getBackgroundPosition().y)
 						return true;
-					if((goi.activationCameraSide & CameraSide.BOTTOM) != 0 && goi.startPosition.y - goi.activationPadding >= engineCallback.getBackgroundPosition().y + cameraSize.y)
+					if((goi.activationCameraSide & GameObjectInit.DOWN) != 0 && goi.startPosition.y - goi.activationPadding >= engineCallback.getBackgroundPosition().y + cameraSize.y)
 						return true;
 				}
 			}
@@ -276,7 +276,7 @@ namespace com.alrania.engine.scene
 			go.mirrored.y = gameObjectInit.mirroredY ? -1 : 1;
 			go.energy = gameObjectInit.gameObjectProperties.energy;
 			go.score = gameObjectInit.gameObjectProperties.score;
-			go.collisionActive = gameObjectInit.gameObjectProperties.spriteCollisionType == CollisionType.BOTH;
+			go.collisionActive = gameObjectInit.gameObjectProperties.spriteCollisionType == 3;
 			go.collisionAreas = gameObjectInit.gameObjectProperties.collisionAreas;
 			go.collisionWith = gameObjectInit.gameObjectProperties.collidesWith;
 			go.collisionStandable = gameObjectInit.gameObjectProperties.elevator;

@@ -80,7 +80,7 @@ namespace com.alrania.engine.transitions
 		{
 			for (int i=0; i<numCurtains; i++)
 			{
-				image.draw(0, i  * image.getHeight() + image.getHeight() / 2, image.getWidth()/2*-1, 0, 0, 1, 1, 1, scaleX, scaleY, 6, color.r, color.g, color.b);	
+				image.draw(0, i  * image.getHeight() + image.getHeight() / 2, image.getWidth()/2*-1, 0, 0, 1, 1, 1, scaleX, scaleY, 6, color.r, color.g, color.b, false);	
 			}
 		}
 	}

@@ -15,7 +15,7 @@ namespace com.alrania.engine.script.commands
 			// Reused buffer that property.get fills on each call.
 			this.v = new Value(-1f);
 		}
-		public override bool doAction(Property property, ValueInterface value, GameObject gameObject, ScriptRunner scriptRunner, ScriptHolder scriptHolder){
+		public bool doAction(Property property, ValueInterface value, GameObject gameObject, ScriptRunner scriptRunner, ScriptHolder scriptHolder){
 			scriptHolder.lastLoopTimeInit = 0;
 
 			property.get(this.v, gameObject, scriptHolder, scriptRunner);
@@ -26,6 +26,6 @@ namespace com.alrania.engine.script.commands
 			}
 			return false;
 		}
-		public override void prepare(Property property, ValueInterface value){}
+		public void prepare(Property property, ValueInterface value){}
 	}
 }
