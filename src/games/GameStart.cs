@@ -19,6 +19,7 @@ namespace com.alrania.games
         public static int VITA = 3;
         public static int RETROSPELSMASSAN = 4;
         public const int MOBILE = 5;
+        public const int WIIU = 6;
         public static string TEST = "test";
         public static string OSCAR = "oscar";
         public static string OSCAR_2 = "oscar2";

@@ -35,6 +35,7 @@ namespace com.alrania.engine.input
     /// </summary>
     public const int OK = FIRE_1;
     public const int CANCEL = FIRE_2;
+    public const int PLAYER_ONE = 0;
     public bool[] button;
     public bool[] buttonUnrepeat;
     private InputAdapter input;

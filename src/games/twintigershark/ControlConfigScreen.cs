@@ -86,7 +86,7 @@ public class ControlConfigScreen
 	/// </summary>
 	public bool update(WindowInputHelper input)
 	{
-		if (input.isPressedUnrepeated((int)Input2.DOWN))
+		if (input.isPressedUnrepeated(WindowInputHelper.DOWN))
 		{
 			this.currentRow++;
 
@@ -96,7 +96,7 @@ public class ControlConfigScreen
 			}
 		}
 
-		if (input.isPressedUnrepeated((int)Input2.UP))
+		if (input.isPressedUnrepeated(WindowInputHelper.UP))
 		{
 			this.currentRow--;
 
@@ -108,7 +108,7 @@ public class ControlConfigScreen
 
 		// Saving happens here only, so leaving any other way keeps the player mapping changed but
 		// unsaved.
-		if (input.isPressedUnrepeated((int)Input2.BUTTONA) && this.currentRow == 2)
+		if (input.isPressedUnrepeated(WindowInputHelper.FIRE_1) && this.currentRow == 2)
 		{
 			this.active = false;
 

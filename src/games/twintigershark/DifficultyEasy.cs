@@ -1,6 +1,5 @@
  using com.alrania.engine;
 using com.alrania.engine.gameobject;
-using com.alrania.engine.script.reader;
 namespace com.alrania.games.twintigershark
 {
 	public class DifficultyEasy : Difficulty

@@ -1,9 +1,5 @@
 using com.alrania.games.knightslash;
-using com.alrania.engine.@event.@base;
 using com.alrania.engine.gameobject;
-using com.alrania.engine.script.action;
-using com.alrania.engine.sequence;
-using com.alrania.engine.sound;
 using com.alrania.engine.util;
 using com.alrania.engine;
 namespace com.alrania.games.twintigershark

@@ -30,8 +30,8 @@ namespace com.alrania.games.twintigershark {
 		public const int PICKUP_SMART_BOMB_ANIMATION = 2;
 		public const int PICKUP_HELPER_PLANES_ANIMATION = 0;
 		public const int PICKUP_1UP_ANIMATION = 6;
-		public int fireButton = GameKeyboardInput.BUTTON_C;
-		public int bombButton = GameKeyboardInput.BUTTON_D;
+		public int fireButton = WindowInputHelper.FIRE_1;
+		public int bombButton = WindowInputHelper.FIRE_3;
 		private GameObject smartBomb;
 		private GameObject smartBombToGoOff;
 		private GameObject mainPlane;
@@ -78,8 +78,8 @@ namespace com.alrania.games.twintigershark {
 		private PointsView[] pointsViews = new PointsView[10];
 		public int stars;
 		public int stars2;
-		private int defaultFireBUtton = GameKeyboardInput.BUTTON_C;
-		private int defaultBombBUtton = GameKeyboardInput.BUTTON_D;
+		private int defaultFireBUtton = WindowInputHelper.FIRE_1;
+		private int defaultBombBUtton = WindowInputHelper.FIRE_3;
 		private V2 thisPress = new V2();
 		private V2 lastPress = new V2();
 		private bool touch;
@@ -149,7 +149,7 @@ namespace com.alrania.games.twintigershark {
 			if (liftOff) {
 				mainPlane.animationRunnerVariables.setAnimation(3);
 			}
-			mainPlaneObject = this.engine.gameObjectManager.addObject(GameObjectManager.GAMEOBJECT, mainPlane, script);
+			mainPlaneObject = this.engine.gameObjectManager.addObject(GameObjectManager.MAIN, mainPlane, script);
 			mainPlaneObjectId = mainPlaneObject.id;
 			canMove = false;
 			timerSinceStart = 0;
@@ -171,19 +171,19 @@ namespace com.alrania.games.twintigershark {
 			}
 			// On normal difficulty the weapon never starts at power 0; this runs after clear so a
 			// reset weapon also gets the bump.
-			if (difficulty == TwinTigerShark.NORMAL_DIFFICULTY && currentWeapon.getPower() == 0) {
+			if (difficulty == TwinTigerShark.NORMAL && currentWeapon.getPower() == 0) {
 				currentWeapon.addPower(1);
 			}
 			time = 0;
 		}
 
 		/// <summary>
-		/// GAMEOBJECT2 holds player bullets. The cap is the weapon's on-screen maximum plus one
+		/// MAIN_BULLET holds player bullets. The cap is the weapon's on-screen maximum plus one
 		/// burst budget per active helper plane, recomputed every frame because helpers and weapon
 		/// can change.
 		/// </summary>
 		private void setNumBullets() {
-			this.engine.gameObjectManager.setObjectLimit(GameObjectManager.GAMEOBJECT2,
+			this.engine.gameObjectManager.setObjectLimit(GameObjectManager.MAIN_BULLET,
 				currentWeapon.getMaxNumBulletsOnScreen() + helperPlanes.getNumActiveHelperPlanes() * helperPlanes.getMaxBurstOnScreen());
 		}
 
@@ -218,7 +218,7 @@ namespace com.alrania.games.twintigershark {
 			// teleport the plane.
 			thisPress.x = 0;
 			thisPress.y = 0;
-			if (inputAdapter.isPressed(GameKeyboardInput.BUTTON_TOUCH)) {
+			if (inputAdapter.isPressed(WindowInputHelper.SCREEN_TOUCH)) {
 				if (touch) {
 					thisPress.x = inputAdapter.getLastTouch().x - lastPress.x;
 					thisPress.y = inputAdapter.getLastTouch().y - lastPress.y;
@@ -259,14 +259,14 @@ namespace com.alrania.games.twintigershark {
 				}
 
 				//note: direction
-				if (inputAdapter.isPressed(GameKeyboardInput.BUTTON_LEFT)) {
+				if (inputAdapter.isPressed(WindowInputHelper.LEFT)) {
 					mainPlaneObject.position.x -= SPEED;
 					if (mainPlaneObject.position.x < 4) {
 						mainPlaneObject.position.x = 4;
 					} else {
 						mainPlaneObject.animationRunnerVariables.setAnimation(1);
 					}
-				} else if (inputAdapter.isPressed(GameKeyboardInput.BUTTON_RIGHT)) {
+				} else if (inputAdapter.isPressed(WindowInputHelper.RIGHT)) {
 					mainPlaneObject.position.x += SPEED;
 					if (mainPlaneObject.position.x > w - 4) {
 						mainPlaneObject.position.x = w - 4;
@@ -274,12 +274,12 @@ namespace com.alrania.games.twintigershark {
 						mainPlaneObject.animationRunnerVariables.setAnimation(2);
 					}
 				}
-				if (inputAdapter.isPressed(GameKeyboardInput.BUTTON_UP)) {
+				if (inputAdapter.isPressed(WindowInputHelper.UP)) {
 					mainPlaneObject.position.y -= SPEED;
 					if (mainPlaneObject.position.y < 8) {
 						mainPlaneObject.position.y = 8;
 					}
-				} else if (inputAdapter.isPressed(GameKeyboardInput.BUTTON_DOWN)) {
+				} else if (inputAdapter.isPressed(WindowInputHelper.DOWN)) {
 					mainPlaneObject.position.y += SPEED;
 					if (mainPlaneObject.position.y > h - 8) {
 						mainPlaneObject.position.y = h - 8;
@@ -291,7 +291,7 @@ namespace com.alrania.games.twintigershark {
 					inputAdapter.isPressed(fireButton);
 
 				// On this platform fire is always treated as held.
-				fire |= twinTigerShark.platform == Engine.PLATFORM_WIIU;
+				fire |= twinTigerShark.platform == GameStart.WIIU;
 				
 				if (fire) {
 					// autoFire is a cooldown in frames set from the weapon. Releasing fire zeroes
@@ -400,7 +400,7 @@ namespace com.alrania.games.twintigershark {
 			smartBomb.movement.angle = 90f;
 			smartBomb.movement.speed = 6;
 			smartBomb.animationRunnerVariables.animation = 1;
-			smartBombBombObject = this.engine.gameObjectManager.addObject(GameObjectManager.GAMEOBJECT3, smartBomb, script);
+			smartBombBombObject = this.engine.gameObjectManager.addObject(GameObjectManager.NON_INTERACITVE, smartBomb, script);
 
 			smartBombIsOnItsWay = 50;
 			bomb.play(1, false);
@@ -428,7 +428,7 @@ namespace com.alrania.games.twintigershark {
 		}
 
 		private bool hasFreeSpots() {
-			return this.engine.gameObjectManager.hasFreeSpots(GameObjectManager.GAMEOBJECT2, currentWeapon.getNumBulletsPerBurst() + helperPlanes.getNumActiveHelperPlanes());
+			return this.engine.gameObjectManager.hasFreeSpots(GameObjectManager.MAIN_BULLET, currentWeapon.getNumBulletsPerBurst() + helperPlanes.getNumActiveHelperPlanes());
 		}
 
 		/// <summary>
@@ -441,9 +441,9 @@ namespace com.alrania.games.twintigershark {
 			smartBombToGoOff.movement.speed = 0;
 			smartBombToGoOff.position.init(smartBombBombObject.position);
 			smartBombToGoOff.rotation = 0;
-			this.engine.gameObjectManager.addObject(GameObjectManager.GAMEOBJECT3, smartBombToGoOff, smartBombScript);
+			this.engine.gameObjectManager.addObject(GameObjectManager.NON_INTERACITVE, smartBombToGoOff, smartBombScript);
 			smartBombToGoOff.rotation = 90;
-			this.engine.gameObjectManager.addObject(GameObjectManager.GAMEOBJECT3, smartBombToGoOff, smartBombScript);
+			this.engine.gameObjectManager.addObject(GameObjectManager.NON_INTERACITVE, smartBombToGoOff, smartBombScript);
 
 			int tile = this.engine.getScene().getMap().getTileForWorldPosition(TwinTigerShark.LAYER_LAND1, smartBombBombObject.position.x,
 				smartBombBombObject.position.y);

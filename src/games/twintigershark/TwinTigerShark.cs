@@ -16,7 +16,7 @@ using com.alrania.engine.gameadapters;
 using com.alrania.engine.transitions;
 
 using com.alrania.engine.windowsystem;
-using Microsoft.Xna.Framework.GamerServices;
+using com.alrania.engine.background;
 
 namespace com.alrania.games.twintigershark {
     public class TwinTigerShark : EngineCallback, TransitionListener, WindowActionListener {
@@ -57,6 +57,7 @@ namespace com.alrania.games.twintigershark {
         private const int STAGE_CLEAR_COUNTER_MAX = 240;
 
         public const int TANK_LAYER = 6;
+        public const int LAYER_LAND1 = 2;
 
         /// <summary>
         /// Per-star tally values. Lives and bombs pay 5000 each.
@@ -309,7 +310,7 @@ namespace com.alrania.games.twintigershark {
             hiscoreConfig.showUploadButton = true;
             hiscoreConfig.backButtonText = "Back";
 			string backButtonEvent = "title";
-			// On touch the back button has no event, except on CYMETO, which sets "title" below.
+			// On touch the back button has no event, except on RETROSPELSMASSAN, which sets "title" below.
 			if(platform == TOUCH_PLATFORM) {
 				backButtonEvent = "";
 			}
@@ -317,7 +318,7 @@ namespace com.alrania.games.twintigershark {
             if (platform == GameStart.XBOX) {
                 uploadButtonEvent = "show_qr_code";
                 hiscoreConfig.uploadButtonText = "Upload Score";
-            } else if (platform == GameStart.CYMETO) {
+            } else if (platform == GameStart.RETROSPELSMASSAN) {
                 hiscoreConfig.showUploadButton = false;
                 hiscoreConfig.headline = "Hiscores";
                 hiscoreConfig.backButtonText = "Tillbaks";
@@ -378,7 +379,7 @@ namespace com.alrania.games.twintigershark {
                 engine.windowLoader.load("windows/diverse.w2d", windowsFocusGroupCollection, windowCollection,
                     engine.imageCollection, engine.getFontCollection(), engine.animatedObjects,
                     engine.interpolationCollection, backgroundCollection, engine.soundEffectCollection);                
-            } else if(platform == GameStart.CYMETO) {
+            } else if(platform == GameStart.RETROSPELSMASSAN) {
                 engine.windowLoader.load("windows/rsm.w2d", windowsFocusGroupCollection, windowCollection,
                     engine.imageCollection, engine.getFontCollection(), engine.animatedObjects,
                     engine.interpolationCollection, backgroundCollection, engine.soundEffectCollection);                
@@ -462,13 +463,13 @@ namespace com.alrania.games.twintigershark {
                 StaticHolder.resources.setScreenRotation(270f);
                 // Controls are rotated only if that was saved together with the screen rotation.
                 if ("true".Equals(rotTouch)) {
-                    engine.windowInputHelper0.setControllerRotation(WindowInputHelper.HELPER_TYPE_CONTROLLER_ROTATED_RIGHT);
+                    engine.windowInputHelper0.setControllerRotation(RotatedInput.RIGHT);
                 }
             }
             if ("270".Equals(rot)) {
                 StaticHolder.resources.setScreenRotation(90f);
                 if ("true".Equals(rotTouch)) {
-                    engine.windowInputHelper0.setControllerRotation(WindowInputHelper.HELPER_TYPE_CONTROLLER_ROTATED_LEFT);
+                    engine.windowInputHelper0.setControllerRotation(RotatedInput.LEFT);
                 }
             }
 
@@ -1268,7 +1269,7 @@ namespace com.alrania.games.twintigershark {
                 float a = 1f - factor.getFactor(taldarelLogoTime, 60, 0);
                 int yPos = 112;
                 taldarelLogo.draw(96, yPos, 0f, 0, 0, 1, 1, a, 1f, 1f, 1f, 1f, 1f, 1f, false);
-                font.drawAnchoredText(96, yPos+20, "publisher.example", Font.CENTER, Font.BLACK, Font.WHITE, a, Font.ANCHOR_MIDDLE);
+                font.drawAnchoredText(96, yPos+20, "publisher.example", Font.CENTERED, Font.BLACK, Font.WHITE, a, Font.CENTERED);
             }
 
             // The touch title screen is drawn here rather than as a window, and only when no
@@ -1276,10 +1277,10 @@ namespace com.alrania.games.twintigershark {
             if(!playingGame && !timeToStart && platform == TOUCH_PLATFORM && !engine.windowCollection.isWindowShown()) {
                 titleImage.draw(96, 80, 0f, 0, 0, 1, 1, 1f, 1f, 1f, 5, 1f, 1f, 1f, false);
                 if((timerTime % 120) < 100) {
-                    font16h.drawAnchoredText(96, 234, "** Tap To Start **", Font.CENTER, Font.RED, Font.YELLOW, 1f, Font.ANCHOR_MIDDLE);
+                    font16h.drawAnchoredText(96, 234, "** Tap To Start **", Font.CENTERED, Font.RED, Font.YELLOW, 1f, Font.CENTERED);
                 }
 
-                font.drawAnchoredText(96, 234 + 54, "(c) wide pixel games", Font.CENTER, Font.BLACK, Font.WHITE, 1f, Font.ANCHOR_MIDDLE);
+                font.drawAnchoredText(96, 234 + 54, "(c) wide pixel games", Font.CENTERED, Font.BLACK, Font.WHITE, 1f, Font.CENTERED);
             }
             if(this.endingCounter == 0) {
                 player.drawHud();
@@ -1297,7 +1298,7 @@ namespace com.alrania.games.twintigershark {
             if(cutSceneRunning > 0) {
                 int y = 50;
 
-                font16h.drawAnchoredText(96, y, this.stageClearCIA, Font.CENTER, Font.DARK_RED, Font.WHITE, 1f, Font.ANCHOR_MIDDLE);
+                font16h.drawAnchoredText(96, y, this.stageClearCIA, Font.CENTERED, Font.DARK_RED, Font.WHITE, 1f, Font.CENTERED);
 
                 int xPos = 60;
                 y = 90;
@@ -1305,59 +1306,59 @@ namespace com.alrania.games.twintigershark {
                 bonusCIA.reset();
                 bonusCIA.add("x ");
                 bonusCIA.add(player.stars);
-                font.drawAnchoredText(xPos, y, this.bonusCIA, Font.CENTER, Font.DARK_GRAY, Font.WHITE, 1f, 0);
+                font.drawAnchoredText(xPos, y, this.bonusCIA, Font.CENTERED, Font.DARK_GRAY, Font.WHITE, 1f, 0);
 
                 starImage.draw(xPos - (starImage.getWidth(frameTime) - 8), y, 0f, 0, 0, 1, 1, 1f, 1f, 1f, 5f, frameTime, 1f, 1f, 1f, false);
 
                 bonusCIA.reset();
                 bonusCIA.add("= ");
                 bonusCIA.add(player.stars * SMALL_STAR_BONUS_VALUE);
-                font.drawAnchoredText(xPos + 50, y, this.bonusCIA, Font.CENTER, Font.DARK_GRAY, Font.WHITE, 1f, 0);
+                font.drawAnchoredText(xPos + 50, y, this.bonusCIA, Font.CENTERED, Font.DARK_GRAY, Font.WHITE, 1f, 0);
 
                 y += 20;
 
                 bonusCIA.reset();
                 bonusCIA.add("x ");
                 bonusCIA.add(player.stars2);
-                font.drawAnchoredText(xPos, y, this.bonusCIA, Font.CENTER, Font.DARK_GRAY, Font.WHITE, 1f, 0);
+                font.drawAnchoredText(xPos, y, this.bonusCIA, Font.CENTERED, Font.DARK_GRAY, Font.WHITE, 1f, 0);
 
                 star2Image.draw(xPos - (star2Image.getWidth(frameTime) - 8), y, 0f, 0, 0, 1, 1, 1f, 1f, 1f, 5f, frameTime, 1f, 1f, 1f, false);
 
                 bonusCIA.reset();
                 bonusCIA.add("= ");
                 bonusCIA.add(player.stars2 * LARGE_STAR_BONUS_VALUE);
-                font.drawAnchoredText(xPos + 50, y, this.bonusCIA, Font.CENTER, Font.DARK_GRAY, Font.WHITE, 1f, 0);
+                font.drawAnchoredText(xPos + 50, y, this.bonusCIA, Font.CENTERED, Font.DARK_GRAY, Font.WHITE, 1f, 0);
 
                 y += 20;
 
                 bonusCIA.reset();
                 bonusCIA.add("{| x ");
                 bonusCIA.add(this.playerLives);
-                font.drawAnchoredText(xPos, y, this.bonusCIA, Font.CENTER, Font.DARK_GRAY, Font.WHITE, 1f, Font.ANCHOR_MIDDLE);
+                font.drawAnchoredText(xPos, y, this.bonusCIA, Font.CENTERED, Font.DARK_GRAY, Font.WHITE, 1f, Font.CENTERED);
 
                 bonusCIA.reset();
                 bonusCIA.add("= ");
                 bonusCIA.add(playerLives * 5000);
-                font.drawAnchoredText(xPos + 50, y, this.bonusCIA, Font.CENTER, Font.DARK_GRAY, Font.WHITE, 1f, 0);
+                font.drawAnchoredText(xPos + 50, y, this.bonusCIA, Font.CENTERED, Font.DARK_GRAY, Font.WHITE, 1f, 0);
 
                 y += 20;
 
                 bonusCIA.reset();
                 bonusCIA.add("} x ");
                 bonusCIA.add(playerBombs);
-                font.drawAnchoredText(xPos, y, this.bonusCIA, Font.CENTER, Font.DARK_GRAY, Font.WHITE, 1f, Font.ANCHOR_MIDDLE);
+                font.drawAnchoredText(xPos, y, this.bonusCIA, Font.CENTERED, Font.DARK_GRAY, Font.WHITE, 1f, Font.CENTERED);
 
                 bonusCIA.reset();
                 bonusCIA.add("= ");
                 bonusCIA.add(playerBombs * 5000);
-                font.drawAnchoredText(xPos + 50, y, this.bonusCIA, Font.CENTER, Font.DARK_GRAY, Font.WHITE, 1f, 0);
+                font.drawAnchoredText(xPos + 50, y, this.bonusCIA, Font.CENTERED, Font.DARK_GRAY, Font.WHITE, 1f, 0);
 
                 y += 20;
 
                 bonusCIA.reset();
                 bonusCIA.add("Total Bonus: ");
                 bonusCIA.add(this.totalBonus);
-                font.drawAnchoredText(96, y, this.bonusCIA, Font.CENTER, Font.DARK_RED, Font.WHITE, 1f, Font.ANCHOR_MIDDLE);
+                font.drawAnchoredText(96, y, this.bonusCIA, Font.CENTERED, Font.DARK_RED, Font.WHITE, 1f, Font.CENTERED);
 
 
                 if(cutSceneStage == STAGE_5) {
@@ -1365,7 +1366,7 @@ namespace com.alrania.games.twintigershark {
                     bonusCIA.reset();
                     bonusCIA.add("Time Warp!");
                     redFlash.update();
-                    font16h.drawAnchoredText(96, y, this.bonusCIA, Font.CENTER, redFlash.getColor(), Font.BLACK, 1f, Font.ANCHOR_MIDDLE);
+                    font16h.drawAnchoredText(96, y, this.bonusCIA, Font.CENTERED, redFlash.getColor(), Font.BLACK, 1f, Font.CENTERED);
                 }
 
                 return;
@@ -1413,57 +1414,57 @@ namespace com.alrania.games.twintigershark {
             // starting from the bottom edge at y 352.
             int yPos = 352 - (ENDING_COUNTER_MAX - endingCounter) / 10;
 
-            font16h.drawAnchoredText(96, yPos, "Well Done!", Font.CENTER, Font.BLACK, Font.WHITE, 1f, Font.ANCHOR_MIDDLE);
+            font16h.drawAnchoredText(96, yPos, "Well Done!", Font.CENTERED, Font.BLACK, Font.WHITE, 1f, Font.CENTERED);
             yPos += 30;
 
-            font.drawAnchoredText(96, yPos, "You have saved the world!", Font.CENTER, Font.BLACK, Font.ORANGE, 1f, Font.ANCHOR_MIDDLE);
+            font.drawAnchoredText(96, yPos, "You have saved the world!", Font.CENTERED, Font.BLACK, Font.ORANGE, 1f, Font.CENTERED);
             yPos += 70;
 
-            font16h.drawAnchoredText(96, yPos, "- Credits -", Font.CENTER, Font.BLACK, Font.WHITE, 1f, Font.ANCHOR_MIDDLE);
+            font16h.drawAnchoredText(96, yPos, "- Credits -", Font.CENTERED, Font.BLACK, Font.WHITE, 1f, Font.CENTERED);
             yPos += 40;
 
-            font.drawAnchoredText(96, yPos, "Code and Stuff:", Font.CENTER, Font.BLACK, Font.YELLOW, 1f, Font.ANCHOR_MIDDLE);
+            font.drawAnchoredText(96, yPos, "Code and Stuff:", Font.CENTERED, Font.BLACK, Font.YELLOW, 1f, Font.CENTERED);
             yPos += 10;
-            font16h.drawAnchoredText(96, yPos, "Erik Lindqvist", Font.CENTER, Font.BLACK, Font.ORANGE, 1f, Font.ANCHOR_MIDDLE);
+            font16h.drawAnchoredText(96, yPos, "Erik Lindqvist", Font.CENTERED, Font.BLACK, Font.ORANGE, 1f, Font.CENTERED);
             yPos += 40;
 
-            font.drawAnchoredText(96, yPos, "Music:", Font.CENTER, Font.BLACK, Font.YELLOW, 1f, Font.ANCHOR_MIDDLE);
+            font.drawAnchoredText(96, yPos, "Music:", Font.CENTERED, Font.BLACK, Font.YELLOW, 1f, Font.CENTERED);
             yPos += 10;
-            font16h.drawAnchoredText(96, yPos, "Jonas Berg", Font.CENTER, Font.BLACK, Font.ORANGE, 1f, Font.ANCHOR_MIDDLE);
+            font16h.drawAnchoredText(96, yPos, "Jonas Berg", Font.CENTERED, Font.BLACK, Font.ORANGE, 1f, Font.CENTERED);
             yPos += 40;
 
-            font.drawAnchoredText(96, yPos, "Cover Art:", Font.CENTER, Font.BLACK, Font.YELLOW, 1f, Font.ANCHOR_MIDDLE);
+            font.drawAnchoredText(96, yPos, "Cover Art:", Font.CENTERED, Font.BLACK, Font.YELLOW, 1f, Font.CENTERED);
             yPos += 10;
-            font16h.drawAnchoredText(96, yPos, "Piotr Nowak", Font.CENTER, Font.BLACK, Font.ORANGE, 1f, Font.ANCHOR_MIDDLE);
+            font16h.drawAnchoredText(96, yPos, "Piotr Nowak", Font.CENTERED, Font.BLACK, Font.ORANGE, 1f, Font.CENTERED);
             yPos += 40;
 
-            font.drawAnchoredText(96, yPos, "Special thx 1:", Font.CENTER, Font.BLACK, Font.YELLOW, 1f, Font.ANCHOR_MIDDLE);
+            font.drawAnchoredText(96, yPos, "Special thx 1:", Font.CENTERED, Font.BLACK, Font.YELLOW, 1f, Font.CENTERED);
             yPos += 10;
-            font16h.drawAnchoredText(96, yPos, "Karin Lindqvist", Font.CENTER, Font.BLACK, Font.ORANGE, 1f, Font.ANCHOR_MIDDLE);
+            font16h.drawAnchoredText(96, yPos, "Karin Lindqvist", Font.CENTERED, Font.BLACK, Font.ORANGE, 1f, Font.CENTERED);
             yPos += 40;
 
-            font.drawAnchoredText(96, yPos, "Special thx 2:", Font.CENTER, Font.BLACK, Font.YELLOW, 1f, Font.ANCHOR_MIDDLE);
+            font.drawAnchoredText(96, yPos, "Special thx 2:", Font.CENTERED, Font.BLACK, Font.YELLOW, 1f, Font.CENTERED);
             yPos += 10;
-            font16h.drawAnchoredText(96, yPos, "Olle Lindqvist", Font.CENTER, Font.BLACK, Font.ORANGE, 1f, Font.ANCHOR_MIDDLE);
+            font16h.drawAnchoredText(96, yPos, "Olle Lindqvist", Font.CENTERED, Font.BLACK, Font.ORANGE, 1f, Font.CENTERED);
             yPos += 40;
 
-            font.drawAnchoredText(96, yPos, "Special thx 3:", Font.CENTER, Font.BLACK, Font.YELLOW, 1f, Font.ANCHOR_MIDDLE);
+            font.drawAnchoredText(96, yPos, "Special thx 3:", Font.CENTERED, Font.BLACK, Font.YELLOW, 1f, Font.CENTERED);
             yPos += 10;
-            font16h.drawAnchoredText(96, yPos, "Nils Lindqvist", Font.CENTER, Font.BLACK, Font.ORANGE, 1f, Font.ANCHOR_MIDDLE);
+            font16h.drawAnchoredText(96, yPos, "Nils Lindqvist", Font.CENTERED, Font.BLACK, Font.ORANGE, 1f, Font.CENTERED);
             yPos += 40;
 
-            font.drawAnchoredText(96, yPos, "Special thx 4:", Font.CENTER, Font.BLACK, Font.YELLOW, 1f, Font.ANCHOR_MIDDLE);
+            font.drawAnchoredText(96, yPos, "Special thx 4:", Font.CENTERED, Font.BLACK, Font.YELLOW, 1f, Font.CENTERED);
             yPos += 10;
-            font16h.drawAnchoredText(96, yPos, "EVERYONE at the", Font.CENTER, Font.BLACK, Font.ORANGE, 1f, Font.ANCHOR_MIDDLE);
+            font16h.drawAnchoredText(96, yPos, "EVERYONE at the", Font.CENTERED, Font.BLACK, Font.ORANGE, 1f, Font.CENTERED);
             yPos += 20;
-            font16h.drawAnchoredText(96, yPos, "shmups dev forum", Font.CENTER, Font.BLACK, Font.ORANGE, 1f, Font.ANCHOR_MIDDLE);
+            font16h.drawAnchoredText(96, yPos, "shmups dev forum", Font.CENTERED, Font.BLACK, Font.ORANGE, 1f, Font.CENTERED);
             yPos += 80;
 
-            font16h.drawAnchoredText(96, yPos, "Thank YOU for playing!", Font.CENTER, Font.BLACK, Font.GREEN, 1f, Font.ANCHOR_MIDDLE);
+            font16h.drawAnchoredText(96, yPos, "Thank YOU for playing!", Font.CENTERED, Font.BLACK, Font.GREEN, 1f, Font.CENTERED);
         }
 
         public void drawPressStartScreen(Engine engine) {
-            if (platform == GameStart.XBOX || platform == GameStart.CYMETO) {
+            if (platform == GameStart.XBOX || platform == GameStart.RETROSPELSMASSAN) {
                 legalNotice.draw(font, font16h, this.hasPressedStart, whiteImage);
             }
         }
@@ -1588,7 +1589,7 @@ namespace com.alrania.games.twintigershark {
         public void mainCharacterUpdate(int player, WindowInputHelper inputAdapter, Engine engine) {
             if (player == WindowInputHelper.PLAYER_ONE) {
                 // A closes the QR code and returns to the title.
-                if(qrCode && inputAdapter.isPressedUnrepeated(Controller.BUTTON_A)) {
+                if(qrCode && inputAdapter.isPressedUnrepeated(WindowInputHelper.FIRE_1)) {
                     qrCode = false;
                     showTitleWindow();
                 }
@@ -1604,14 +1605,14 @@ namespace com.alrania.games.twintigershark {
                     if(this.player.isGameOver()) {
                         // During game over, START or the right shoulder cuts the countdown to 10
                         // frames.
-                        if(inputAdapter.isPressedUnrepeated(Controller.BUTTON_START) || inputAdapter.isPressedUnrepeated(Controller.BUTTON_RIGHT_SHOULDER)) {
+                        if(inputAdapter.isPressedUnrepeated(WindowInputHelper.START) || inputAdapter.isPressedUnrepeated(WindowInputHelper.FIRE_6)) {
                             playerDeadCounter = 10;
                             return;
                         }
                     } else {
                         // On touch, BACK also pauses.
-                        if(inputAdapter.isPressedUnrepeated(Controller.BUTTON_START)
-                            || (inputAdapter.isPressedUnrepeated(Controller.BUTTON_BACK) && platform == TOUCH_PLATFORM)) {
+                        if(inputAdapter.isPressedUnrepeated(WindowInputHelper.START)
+                            || (inputAdapter.isPressedUnrepeated(WindowInputHelper.BACK) && platform == TOUCH_PLATFORM)) {
                             engine.windowCollection.showWindow("pause", true);
                             windowsFocusGroupCollection.focusFirst();
                             paused = true;
@@ -1668,12 +1669,12 @@ namespace com.alrania.games.twintigershark {
 
             // On touch, a tap on the title starts a game. Back quits.
             if(!playingGame && !timeToStart && platform == TOUCH_PLATFORM && !engine.windowCollection.isWindowShown()) {
-                if(inputAdapters[0].isPressed(Controller.BUTTON_RIGHT_SHOULDER)) {
+                if(inputAdapters[0].isPressed(WindowInputHelper.FIRE_6)) {
                     timeToStart = true;
                     shouldBePlayBack = false;
                     StaticHolder.resources.showAd(false);
                 }
-                if(inputAdapters[0].isPressed(Controller.BUTTON_BACK)) {
+                if(inputAdapters[0].isPressed(WindowInputHelper.BACK)) {
                     shouldQuitB = true;
                 }
             }
@@ -1686,7 +1687,7 @@ namespace com.alrania.games.twintigershark {
 
             // On Xbox nothing runs until START is pressed once. Other platforms pass at once.
             if (platform == GameStart.XBOX) {
-                if(inputAdapters[0].isPressed(Controller.BUTTON_START)) {
+                if(inputAdapters[0].isPressed(WindowInputHelper.START)) {
                     hasPressedStart = true;
                 }
             } else {
@@ -1944,9 +1945,9 @@ namespace com.alrania.games.twintigershark {
                         showTitleWindow();
                         // A replay never enters the hiscore table.
                         if(!playBack && hiscoreListHolder[currentDifficulty].willQualifyForList(player.score)) {
-                            // PC and CYMETO ask for a tag through a window. Other platforms
+                            // PC and RETROSPELSMASSAN ask for a tag through a window. Other platforms
                             // insert the account username straight away and save.
-                            if(this.platform == GameStart.PC || this.platform == GameStart.CYMETO) {
+                            if(this.platform == GameStart.PC || this.platform == GameStart.RETROSPELSMASSAN) {
                                 engine.windowCollection.showWindow("tag_entry", true);
                                 tempForInitialsEntry.stage = getStageAsText();
                                 tempForInitialsEntry.score = player.score;
@@ -2113,7 +2114,7 @@ namespace com.alrania.games.twintigershark {
                 if(!playBack) {
                     // A is marked as held, so the press that closed the menu is not recorded as a
                     // new change.
-                    inputState.setButton(Controller.BUTTON_A);
+                    inputState.setButton(WindowInputHelper.FIRE_1);
                 }
                 return;
             }
@@ -2125,7 +2126,7 @@ namespace com.alrania.games.twintigershark {
                 player.lives = -1;
                 player.mainPlaneObject.energy = -1;
                 player.mainPlaneObject.hit = true;
-                inputState.setButton(Controller.BUTTON_A);
+                inputState.setButton(WindowInputHelper.FIRE_1);
                 return;
             }
             if ("exit".Equals(parameter)) {
@@ -2160,7 +2161,7 @@ namespace com.alrania.games.twintigershark {
                 return;
             }
             if ("no_rotation_screen".Equals(parameter)) {
-                this.engine.windowInputHelper0.setControllerRotation(WindowInputHelper.HELPER_TYPE_CONTROLLER_NOT_CHANGED);
+                this.engine.windowInputHelper0.setControllerRotation(RotatedInput.NONE);
                 StaticHolder.resources.setScreenRotation(0f);
                 StaticHolder.resources.saveString("0", "tts_rotation");
                 StaticHolder.resources.saveString("false", "tts_control_rotation");
@@ -2168,25 +2169,25 @@ namespace com.alrania.games.twintigershark {
             // The menu's 90 option saves "90" and rotates the screen by 270, the same mapping used
             // at start-up.
             if ("90_rotation_screen".Equals(parameter)) {
-                this.engine.windowInputHelper0.setControllerRotation(WindowInputHelper.HELPER_TYPE_CONTROLLER_NOT_CHANGED);
+                this.engine.windowInputHelper0.setControllerRotation(RotatedInput.NONE);
                 StaticHolder.resources.setScreenRotation(270f);
                 StaticHolder.resources.saveString("90", "tts_rotation");
                 StaticHolder.resources.saveString("false", "tts_control_rotation");
             }
             if ("270_rotation_screen".Equals(parameter)) {
-                this.engine.windowInputHelper0.setControllerRotation(WindowInputHelper.HELPER_TYPE_CONTROLLER_NOT_CHANGED);
+                this.engine.windowInputHelper0.setControllerRotation(RotatedInput.NONE);
                 StaticHolder.resources.setScreenRotation(90f);
                 StaticHolder.resources.saveString("270", "tts_rotation");
                 StaticHolder.resources.saveString("false", "tts_control_rotation");
             }
             if ("90_rotation_screen_controls".Equals(parameter)) {
-                this.engine.windowInputHelper0.setControllerRotation(WindowInputHelper.HELPER_TYPE_CONTROLLER_ROTATED_RIGHT);
+                this.engine.windowInputHelper0.setControllerRotation(RotatedInput.RIGHT);
                 StaticHolder.resources.setScreenRotation(270f);
                 StaticHolder.resources.saveString("90", "tts_rotation");
                 StaticHolder.resources.saveString("true", "tts_control_rotation");
             }
             if ("270_rotation_screen_controls".Equals(parameter)) {
-                this.engine.windowInputHelper0.setControllerRotation(WindowInputHelper.HELPER_TYPE_CONTROLLER_ROTATED_LEFT);
+                this.engine.windowInputHelper0.setControllerRotation(RotatedInput.LEFT);
                 StaticHolder.resources.setScreenRotation(90f);
                 StaticHolder.resources.saveString("270", "tts_rotation");
                 StaticHolder.resources.saveString("true", "tts_control_rotation");

@@ -114,7 +114,7 @@ namespace com.alrania.games.twintigershark {
 			mainShotMax.z = 2.9f;
 			// The same template object and script are passed on every shot, so positions are
 			// overwritten per call before the manager is handed the template.
-			engine.gameObjectManager.addObject(GameObjectType.PLAYER_BULLET, mainShotMax, script);
+			engine.gameObjectManager.addObject(GameObjectManager.MAIN_BULLET, mainShotMax, script);
 		}
 
 		private void fireSingle(float x, float y, GameObject mainPlaneObject, V2 bkgPos) {
@@ -123,7 +123,7 @@ namespace com.alrania.games.twintigershark {
 			mainShot.z = 2.9f;
 			// addObject can return null, presumably when no object can be created, so the result
 			// is checked before use.
-			GameObject collisionObject = engine.gameObjectManager.addObject(GameObjectType.PLAYER_BULLET, mainShot, script);
+			GameObject collisionObject = engine.gameObjectManager.addObject(GameObjectManager.MAIN_BULLET, mainShot, script);
 			// Autoclipping
 			if (collisionObject != null) {
 				collisionObject.autoClipCounter = 1;
