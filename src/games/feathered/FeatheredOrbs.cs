@@ -18,6 +18,8 @@ namespace com.alrania.games.feathered
     /// </summary>
     public class FeatheredOrbs : EngineCallback, WindowActionListener, TransitionListener
     {
+        public const int FPS = 60;
+
         private string[] rotateControlsText;
         private string[] screenSizeText;
 

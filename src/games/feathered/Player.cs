@@ -4,7 +4,6 @@ using com.alrania.engine.font;
 using com.alrania.engine.gameobject;
 using com.alrania.engine.input;
 using com.alrania.engine.script;
-using com.alrania.engine.scene2d;
 using com.alrania.engine.util;
 namespace com.alrania.games.feathered
 {
@@ -105,7 +104,7 @@ namespace com.alrania.games.feathered
 			bool moveAnimation = false;
 			if (!immobile)
 			{
-				if (inputAdapter.isPressed(WindowInputHelper.INPUT_LEFT))
+				if (inputAdapter.isPressed(WindowInputHelper.LEFT))
 				{
 					moveAnimation = true;
 					player.animationRunnerVariables.setAnimation(2, 0, 1);
@@ -116,7 +115,7 @@ namespace com.alrania.games.feathered
 						player.position.x -= speed;
 					}
 				}
-				if (inputAdapter.isPressed(WindowInputHelper.INPUT_RIGHT))
+				if (inputAdapter.isPressed(WindowInputHelper.RIGHT))
 				{
 					moveAnimation = true;
 					player.animationRunnerVariables.setAnimation(3, 0, 3);
@@ -125,14 +124,14 @@ namespace com.alrania.games.feathered
 						player.position.x += speed;
 					}
 				}
-				if (inputAdapter.isPressed(WindowInputHelper.INPUT_UP))
+				if (inputAdapter.isPressed(WindowInputHelper.UP))
 				{
 					if (player.position.y > 8)
 					{
 						player.position.y -= speed;
 					}
 				}
-				if (inputAdapter.isPressed(WindowInputHelper.INPUT_DOWN))
+				if (inputAdapter.isPressed(WindowInputHelper.DOWN))
 				{
 					if (player.position.y < 184)
 					{
@@ -141,7 +140,7 @@ namespace com.alrania.games.feathered
 				}
 				// A new bomb cannot start while one is still going. Collision is turned off for
 				// the 60 frames of the blast.
-				if ((bombs > 0) && (smartBombGoing == 0) && (inputAdapter.isPressedUnrepeated(WindowInputHelper.INPUT_A)))
+				if ((bombs > 0) && (smartBombGoing == 0) && (inputAdapter.isPressedUnrepeated(WindowInputHelper.FIRE_1)))
 				{
 
 				    smartBombExplosion.play(0, false);
@@ -150,7 +149,7 @@ namespace com.alrania.games.feathered
                     engine.gameObjectManager.addObject(4, smartBombInit, script);
                     bombs--;
 				}
-				if (inputAdapter.isPressed(WindowInputHelper.INPUT_B))
+				if (inputAdapter.isPressed(WindowInputHelper.FIRE_2))
 				{
 					// While B is held, a shot fires every 4th frame. The first shot comes on the
 					// frame of the press, because releasing B resets the counter.

@@ -162,27 +162,27 @@ namespace com.alrania.games.flowers{
 			if(currentRow == 0){
 				c = selectColor.getColor();
 			}
-			font.drawText(x,y,"Plant Seed: ",FontPosition.RIGHT_JUSTIFIED,c,Font.WHITE);
+			font.drawText(x,y,"Plant Seed: ",Font.RIGHT,c,Font.WHITE);
 			// Works only while fire, jump and change are indices with a buttonMap entry other than
 			// -1, which holds for defaults and assigned buttons but not for any restored value.
-			fontSpecial.drawText(x+80,y,buttonTexts[buttonMap[fire]],FontPosition.LEFT_JUSTIFIED,Font.BLACK,Font.WHITE);
+			fontSpecial.drawText(x+80,y,buttonTexts[buttonMap[fire]],Font.LEFT,Font.BLACK,Font.WHITE);
 			c = Font.BLACK;
 			if(currentRow == 1){
 				c = selectColor.getColor();
 			}
-			font.drawText(x,y+10,"Jump: ",FontPosition.RIGHT_JUSTIFIED,c,Font.WHITE);
-			fontSpecial.drawText(x+80,y+10,buttonTexts[buttonMap[jump]],FontPosition.LEFT_JUSTIFIED,Font.BLACK,Font.WHITE);
+			font.drawText(x,y+10,"Jump: ",Font.RIGHT,c,Font.WHITE);
+			fontSpecial.drawText(x+80,y+10,buttonTexts[buttonMap[jump]],Font.LEFT,Font.BLACK,Font.WHITE);
 			c = Font.BLACK;
 			if(currentRow == 2){
 				c = selectColor.getColor();
 			}
-			font.drawText(x,y+20,"Change Seed: ",FontPosition.RIGHT_JUSTIFIED,c,Font.WHITE);
-			fontSpecial.drawText(x+80,y+20,buttonTexts[buttonMap[change]],FontPosition.LEFT_JUSTIFIED,Font.BLACK,Font.WHITE);
+			font.drawText(x,y+20,"Change Seed: ",Font.RIGHT,c,Font.WHITE);
+			fontSpecial.drawText(x+80,y+20,buttonTexts[buttonMap[change]],Font.LEFT,Font.BLACK,Font.WHITE);
 			c = Font.BLACK;
 			if(currentRow == 3){
 				c = selectColor.getColor();
 			}
-			font.drawText(x+10,y+30,"Back",FontPosition.RIGHT_JUSTIFIED,c,Font.WHITE);
+			font.drawText(x+10,y+30,"Back",Font.RIGHT,c,Font.WHITE);
 		}
 		
 		public void activate(){

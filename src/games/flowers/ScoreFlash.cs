@@ -1,5 +1,4 @@
 using com.alrania.engine.font;
-using com.alrania.engine.resource;
 using com.alrania.engine.util;
 namespace com.alrania.games.flowers{
 	/// <summary>

@@ -2,11 +2,7 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using com.alrania.engine.util;
 using com.alrania.engine.input;
-using com.alrania.engine.rendering;
-using com.alrania.engine.animation;
-using com.alrania.engine.collision;
 using com.alrania.engine.adapters;
-using com.alrania.engine.roomgrid;
 using com.alrania.engine.gameobject;
 using com.alrania.engine.script;
 using com.alrania.engine;
@@ -425,7 +421,7 @@ namespace com.alrania.games.flowers {
 
             int power = this.power[typeN] + 1;
 
-            typeIcons[type].draw(x, y, 0, 0, 0, 1, 1, selected ? 1.0f : normal, 1, 1, 3, mul, mul, mul);
+            typeIcons[type].draw(x, y, 0, 0, 0, 1, 1, selected ? 1.0f : normal, 1, 1, 3, mul, mul, mul, false);
             // Power 0 to 8 becomes 1/9 to 9/9. Only full power reaches exactly 1, which switches
             // drawMeter to the red meter.
             float pow = power / 9f;
@@ -437,7 +433,7 @@ namespace com.alrania.games.flowers {
                 if (selectorAlpha <= 0.4f || selectorAlpha >= 1) {
                     selectorAlphaDir = -selectorAlphaDir;
                 }
-                iconSelector.draw(x, y, 0, 0, 0, 1, 1, selectorAlpha, 1, 1, 3, mul, mul, mul);
+                iconSelector.draw(x, y, 0, 0, 0, 1, 1, selectorAlpha, 1, 1, 3, mul, mul, mul, false);
             }
         }
 
@@ -529,13 +525,13 @@ namespace com.alrania.games.flowers {
 
         public void drawMeter(float x, float y, float e, float alpha, float c) {
 
-            shielMeterBkg.draw(x, y, -8 , 0, 0, 1, 1, alpha, 1, 1, 4, 1, 1, 1);
+            shielMeterBkg.draw(x, y, -8 , 0, 0, 1, 1, alpha, 1, 1, 4, 1, 1, 1, false);
             // Full power is drawn as a complete red bar instead of a scaled one.
             if (e == 1) {
-                redMeter.draw(x, y, -8, 0, 0, 1, 1, alpha, 1, 1, 4.1f, c, c, c);
+                redMeter.draw(x, y, -8, 0, 0, 1, 1, alpha, 1, 1, 4.1f, c, c, c, false);
                 return;
             }
-            powerMeter.draw(x, y, -8, 0, 0, 1, 1, alpha, e, 1, 4.1f, 1, c, c);
+            powerMeter.draw(x, y, -8, 0, 0, 1, 1, alpha, e, 1, 4.1f, 1, c, c, false);
         }
 
 

@@ -4,7 +4,6 @@ using com.alrania.engine.font;
 using com.alrania.engine.gameobject;
 using com.alrania.engine.input;
 using com.alrania.engine.script;
-using com.alrania.engine.tilebackground;
 using com.alrania.engine.transitions;
 using com.alrania.engine.util;
 namespace com.alrania.games.kng

@@ -1,5 +1,4 @@
 using com.alrania.engine;
-using GameEngine2D;
 using com.alrania.engine.gameobject;
 using com.alrania.engine.script;
 using com.alrania.engine.adapters;

@@ -100,13 +100,13 @@ namespace com.alrania.games.pig
 				titleInit.position.x = 240f;
 				titleInit.position.y = TITLE_Y;
 				titleInit.animationRunnerVariables.animation = 0;
-				engine.gameObjectManager.addObject(GameObjectManager.CHARACTERS_1_LAYER, titleInit, nullScript);
+				engine.gameObjectManager.addObject(GameObjectManager.NON_INTERACITVE, titleInit, nullScript);
 				buttonsInit.animationRunnerVariables.animation = 0;
 				buttonsInit.position.x = 240f;
 				buttonsInit.position.y = PLAY_BUTTON_Y;
 				// Keeps the returned object so touchButtonPressed can hit-test it; the template
 				// itself is never tested.
-				playButton = engine.gameObjectManager.addObject(GameObjectManager.RENDER_GROUP_7, GameObjectManager.CHARACTERS_1_LAYER, buttonsInit, nullScript, null);
+				playButton = engine.gameObjectManager.addObject(0, GameObjectManager.NON_INTERACITVE, buttonsInit, nullScript, null);
 				engine.musicCollection.stopAll();
 				hiscoreMusic.play(1, true);
 			}
@@ -130,7 +130,7 @@ namespace com.alrania.games.pig
 				titleInit.position.x = 240f;
 				titleInit.position.y = 200f;
 				titleInit.animationRunnerVariables.animation = 1;
-				engine.gameObjectManager.addObject(GameObjectManager.CHARACTERS_1_LAYER, titleInit, nullScript);
+				engine.gameObjectManager.addObject(GameObjectManager.NON_INTERACITVE, titleInit, nullScript);
 				// The share button is only created when sharing is possible; otherwise
 				// facebookButton keeps its previous value and input on it is blocked by the share
 				// check in frameUpdate.
@@ -139,14 +139,14 @@ namespace com.alrania.games.pig
 					buttonsInit.animationRunnerVariables.animation = 1;
 					buttonsInit.position.x = 240f;
 					buttonsInit.position.y = TITLE_Y;
-					facebookButton = engine.gameObjectManager.addObject(GameObjectManager.CHARACTERS_1_LAYER, buttonsInit, nullScript);
+					facebookButton = engine.gameObjectManager.addObject(GameObjectManager.NON_INTERACITVE, buttonsInit, nullScript);
 				}
 				// The share button changed the shared template, so animation and position are
 				// reset before the play button is added.
 				buttonsInit.animationRunnerVariables.animation = 0;
 				buttonsInit.position.x = 240f;
 				buttonsInit.position.y = PLAY_BUTTON_Y;
-				playButton = engine.gameObjectManager.addObject(GameObjectManager.RENDER_GROUP_7, GameObjectManager.CHARACTERS_1_LAYER, buttonsInit, nullScript, null);
+				playButton = engine.gameObjectManager.addObject(0, GameObjectManager.NON_INTERACITVE, buttonsInit, nullScript, null);
 				engine.musicCollection.stopAll();
 				hiscoreMusic.play(1, true);
 			}
@@ -201,7 +201,7 @@ namespace com.alrania.games.pig
 			for(int a = 0; a < 16; ++a)
 			{
 				initStarExplosion(gameObject.position);
-				engine.gameObjectManager.addObject(GameObjectManager.CHARACTERS_1_LAYER, starExplosionInit, script);
+				engine.gameObjectManager.addObject(GameObjectManager.NON_INTERACITVE, starExplosionInit, script);
 			}
 		}
 
@@ -236,7 +236,7 @@ namespace com.alrania.games.pig
 			score.add(mainPig.getScore(), Font.WHITE);
 			score.add("/", Font.LIGHT_GRAY);
 			score.add(mainPig.getHiscore(), Font.LIGHT_GRAY);
-			font.drawAnchoredText(240, 44, score, Font.ANCHOR_TOP_HCENTER, Font.BLACK, 1, 2);
+			font.drawAnchoredText(240, 44, score, Font.CENTERED, Font.BLACK, 1, 2);
 		}
 
 		public void drawPressStartScreen(Engine engine)
@@ -326,7 +326,7 @@ namespace com.alrania.games.pig
 				}
 
 				// On menu screens BACK quits the app; during play it only leaves pause.
-				if(inputAdapters[0].isPressedUnrepeated(Presser.BACK))
+				if(inputAdapters[0].isPressedUnrepeated(WindowInputHelper.BACK))
 				{
 					shouldQuitB = true;
 				}
@@ -339,7 +339,7 @@ namespace com.alrania.games.pig
 					changeState(STATE_PLAY);
 				}
 
-				if(inputAdapters[0].isPressedUnrepeated(Presser.BACK))
+				if(inputAdapters[0].isPressedUnrepeated(WindowInputHelper.BACK))
 				{
 					shouldQuitB = true;
 				}
@@ -347,12 +347,12 @@ namespace com.alrania.games.pig
 			}
 			if(state == STATE_PLAY)
 			{
-				if(inputAdapters[0].isPressedUnrepeated(Presser.MENU))
+				if(inputAdapters[0].isPressedUnrepeated(WindowInputHelper.START))
 				{
 					pauseOrUnpauseGame();
 				}
 
-				if(inputAdapters[0].isPressedUnrepeated(Presser.BACK))
+				if(inputAdapters[0].isPressedUnrepeated(WindowInputHelper.BACK))
 				{
 					if(paused)
 						pauseOrUnpauseGame();
@@ -377,7 +377,7 @@ namespace com.alrania.games.pig
 				!buttonObject.active ||
 				buttonObject.delay > 0)
 				return false;
-			if(input.isPressedUnrepeated(Presser.TOUCH))
+			if(input.isPressedUnrepeated(WindowInputHelper.SCREEN_TOUCH))
 			{
 				V2 pos = input.getLastTouch();
 				int a = buttonObject.animationRunnerVariables.animation;
@@ -401,7 +401,7 @@ namespace com.alrania.games.pig
 				titleInit.animationRunnerVariables.animation = 2;
 				// Kept so unpausing can hide this one overlay; the title template is shared with
 				// other screens.
-				pauseObject = engine.gameObjectManager.addObject(GameObjectManager.CHARACTERS_1_LAYER, titleInit, nullScript);
+				pauseObject = engine.gameObjectManager.addObject(GameObjectManager.NON_INTERACITVE, titleInit, nullScript);
 			}
 			else
 			{

@@ -5,7 +5,6 @@ using com.alrania.engine.font;
 using com.alrania.engine.gameadapters;
 using com.alrania.engine.gameobject;
 using com.alrania.engine.gameobject.bulletscript;
-using com.alrania.engine.gameobject.emitter;
 using com.alrania.engine.input;
 using com.alrania.engine.obstacles;
 using com.alrania.engine.script;

@@ -360,7 +360,7 @@ namespace com.alrania.games.zombie
 
 			speed = 2;
 			bool movement = false;
-			legs.setAnimationType(AnimatedImage.FORWARD);
+			legs.setAnimationType(AnimatedImage.LOOP);
 			//move
 			if (immobile == 0)
 			{
@@ -373,7 +373,7 @@ namespace com.alrania.games.zombie
 						movement = true;
 						if (playerTorso.mirrored.x == 1)
 						{
-							legs.setAnimationType(AnimatedImage.MIRROR_REVERSED);
+							legs.setAnimationType(AnimatedImage.REVERSE_LOOP);
 						}
 						// A step into an obstacle is undone.
 						if (engine.getObstacleHandler().isWithinObstacle(playerTorso.position, -1))
@@ -386,7 +386,7 @@ namespace com.alrania.games.zombie
 				{
 					if (playerTorso.mirrored.x == -1)
 					{
-						legs.setAnimationType(AnimatedImage.MIRROR_REVERSED);
+						legs.setAnimationType(AnimatedImage.REVERSE_LOOP);
 					}
 				}
 				if (inputAdapter.isPressed(WindowInputHelper.RIGHT))
@@ -397,7 +397,7 @@ namespace com.alrania.games.zombie
 						movement = true;
 						if (playerTorso.mirrored.x == -1)
 						{
-							legs.setAnimationType(AnimatedImage.MIRROR_REVERSED);
+							legs.setAnimationType(AnimatedImage.REVERSE_LOOP);
 						}
 						if (engine.getObstacleHandler().isWithinObstacle(playerTorso.position, -1))
 						{
@@ -572,15 +572,15 @@ namespace com.alrania.games.zombie
 			specialMoveBullet.position.x = playerTorso.position.x;
 			specialMoveBullet.position.y = playerTorso.position.y;
 			specialMoveBullet.energy = 500;
-			specialMoveBullet.extraInteger = ZombieState.PLAYER;
+			specialMoveBullet.extraInteger = Zombie.SPECIAL_ATTACK_EXTRA_INTEGER;
 
-			engine.gameObjectManager.smartBombArea(GameObjectManager.BULLET, specialMoveBullet.energy, specialMoveBullet, 0, playerTorso, false, this.zombie.getBackgroundPosition());
+			engine.gameObjectManager.smartBombArea(GameObjectManager.MAIN_BULLET, specialMoveBullet.energy, specialMoveBullet, 0, playerTorso, false, this.zombie.getBackgroundPosition());
 		}
 
 		private void fireBullet(Engine engine, bool toTheRight)
 		{
 			//no room for new bullet
-			if (!engine.gameObjectManager.hasFreeSpots(GameObjectManager.BULLET, currentWeapon.getNumBulletsPerBurst()))
+			if (!engine.gameObjectManager.hasFreeSpots(GameObjectManager.MAIN_BULLET, currentWeapon.getNumBulletsPerBurst()))
 			{
 				return;
 			}
@@ -649,7 +649,7 @@ namespace com.alrania.games.zombie
 			//score
 			scoreCIA.reset();
 			scoreCIA.add(score);
-			font.drawAnchoredText(240, hudOffset + hudWholeImage.getHeight() + FIRE_LEFT, scoreCIA, Font.CENTER, Font.BLACK, Font.WHITE, 1, 2);
+			font.drawAnchoredText(240, hudOffset + hudWholeImage.getHeight() + FIRE_LEFT, scoreCIA, Font.CENTERED, Font.BLACK, Font.WHITE, 1, 2);
 			//backgrounds
 			hudWholeImage.draw(240, hudOffset, 0, 0, 0, 1, 1, 1, 1, 1, 5, 1, 1, 1, false);
 
@@ -712,9 +712,9 @@ namespace com.alrania.games.zombie
 			scoreCIA.reset();
 			scoreCIA.add("$");
 			scoreCIA.add(coins);
-			font.drawAnchoredText(240, hudOffset + hudWholeImage.getHeight(), scoreCIA, Font.CENTER, Font.BLACK, Font.WHITE, 1, 2);
+			font.drawAnchoredText(240, hudOffset + hudWholeImage.getHeight(), scoreCIA, Font.CENTERED, Font.BLACK, Font.WHITE, 1, 2);
 
-			if (backgroundPosition.x >= engine.getScene().getBackgroundSize().x - 480 && !engine.gameObjectManager.getRunningObjects(GameObjectManager.ENEMY_TORSO).notEmptyAndCollidesWith(0))
+			if (backgroundPosition.x >= engine.getScene().getBackgroundSize().x - 480 && !engine.gameObjectManager.getRunningObjects(GameObjectManager.ENEMY).notEmptyAndCollidesWith(0))
 			{
 				goSignCounter++;
 				// The go sign is visible for 80 of every 120 updates.
@@ -760,23 +760,23 @@ namespace com.alrania.games.zombie
 		public void pickup(GameObject go)
 		{
 			int pu = go.animationRunnerVariables.animation;
-			if (pu == AnimationEngine.GUN)
+			if (pu == Zombie.PICKUP_PISTOL_ANIM)
 			{
 				setWeapon(pistolWeapon);
 			}
-			else if (pu == AnimationEngine.UZI)
+			else if (pu == Zombie.PICKUP_UZI_ANIM)
 			{
 				setWeapon(uziWeapon);
 			}
-			else if (pu == AnimationEngine.SHOTGUN)
+			else if (pu == Zombie.PICKUP_SHOTGUN_ANIM)
 			{
 				setWeapon(shotgunWeapon);
 			}
-			else if (pu == AnimationEngine.BLOOD)
+			else if (pu == Zombie.PICKUP_LARGE_HEALTH_ANIM)
 			{
 				playerTorso.energy = (defaultEnergy * 100) + 1;
 			}
-			else if (pu == AnimationEngine.BLANK)
+			else if (pu == Zombie.PICKUP_SMALL_HEALTH_ANIM)
 			{
 				// This adds one energy step only while below full, but it can exceed full by 1
 				// point because of the +1 offset.
@@ -785,22 +785,22 @@ namespace com.alrania.games.zombie
 					playerTorso.energy += 100;
 				}
 			}
-			else if (pu == AnimationEngine.COIN)
+			else if (pu == Zombie.PICKUP_COIN_ANIM)
 			{
 				playCoinSound();
 				this.addCoins(1, go);
 			}
-			else if (pu == AnimationEngine.COIN10)
+			else if (pu == Zombie.PICKUP_COIN_SILVER_ANIM)
 			{
 				playCoinSound();
 				this.addCoins(4, go);
 			}
-			else if (pu == AnimationEngine.COIN100)
+			else if (pu == Zombie.PICKUP_COIN_GOLD_ANIM)
 			{
 				playCoinSound();
 				this.addCoins(10, go);
 			}
-			else if (pu == AnimationEngine.AMMO)
+			else if (pu == Zombie.PICKUP_AMMO_ANIM)
 			{
 				refillAmmo();
 			}
@@ -843,7 +843,7 @@ namespace com.alrania.games.zombie
 			refillAmmo();
 			currentWeapon.setIdleAnimation(playerTorso);
 
-			engine.gameObjectManager.setObjectLimit(GameObjectManager.BULLET, currentWeapon.getMaxNumBulletsOnScreen());
+			engine.gameObjectManager.setObjectLimit(GameObjectManager.MAIN_BULLET, currentWeapon.getMaxNumBulletsOnScreen());
 		}
 
 		public bool hasEquipedWeapon()

@@ -18,7 +18,7 @@ namespace com.alrania.games.flowers.appstates {
 		private AppStateResult  gameInitResult = new AppStateResult(1);
 		private AppStateResult asr = new AppStateResult(1);
 
-		private com.alrania.games.flowers.appstates.AppStateManager stateManager;
+		private com.alrania.games.flowers.AppStateManager stateManager;
 		private bool recording;
 		private int recordingTime;
 		private com.alrania.engine.input.InputState inputState;
@@ -43,7 +43,7 @@ namespace com.alrania.games.flowers.appstates {
 			this.engine = engine;
 			this.font = engine.getFontCollection().getFont("font.png");
 			this.demoX = 176 - font.getWidth("Demonstration")/2;
-			stateManager = new com.alrania.games.flowers.appstates.AppStateManager(1, engine, this);
+			stateManager = new com.alrania.games.flowers.AppStateManager(1, engine, this);
 			stateManager.setTransition(fadeBlackTransition);
 			// Stage 99 is passed to the game state when the demo starts.
 			gameInitResult.put("stage", 99);
@@ -59,7 +59,7 @@ namespace com.alrania.games.flowers.appstates {
 			originalInput = engine.windowInputHelper0;
 		}
 
-		public void init(com.alrania.engine.Engine engine, com.alrania.games.flowers.appstates.AppStateResult result, com.alrania.games.flowers.appstates.AppStateManager parentStateManager) {
+		public void init(com.alrania.engine.Engine engine, com.alrania.games.flowers.appstates.AppStateResult result, com.alrania.games.flowers.AppStateManager parentStateManager) {
 			// Playback is rewound on every start so the demo replays from the first frame.
 			stateManager.getCurrentState().init(engine, gameInitResult, stateManager);
 			lastIndex = 0;
@@ -79,7 +79,7 @@ namespace com.alrania.games.flowers.appstates {
 			running = false;
 		}
 
-		public bool frameUpdate(com.alrania.games.flowers.appstates.AppStateManager parentStateManager, com.alrania.engine.Engine engine, WindowInputHelper[] InputAdapters) {
+		public bool frameUpdate(com.alrania.games.flowers.AppStateManager parentStateManager, com.alrania.engine.Engine engine, WindowInputHelper[] InputAdapters) {
 			stateManager.update(engine);
 			return stateManager.getCurrentState().frameUpdate(stateManager, engine, InputAdapters);
 		}
@@ -113,7 +113,7 @@ namespace com.alrania.games.flowers.appstates {
 			return stateManager.getCurrentState().getBackgroundPosition();
 		}
 
-		public void mainCharacterUpdate(com.alrania.games.flowers.appstates.AppStateManager parentStateManager, int player, com.alrania.engine.input.WindowInputHelper inputAdapter, com.alrania.engine.Engine engine) {
+		public void mainCharacterUpdate(com.alrania.games.flowers.AppStateManager parentStateManager, int player, com.alrania.engine.input.WindowInputHelper inputAdapter, com.alrania.engine.Engine engine) {
 			if (recording) {
 				stateManager.getCurrentState().mainCharacterUpdate(stateManager, player, inputAdapter, engine);
 			} else {

@@ -2,7 +2,6 @@ using System;
 using com.alrania.engine;
 using com.alrania.engine.input;
 using com.alrania.engine.script;
-using com.alrania.engine.scene2d;
 using com.alrania.engine.util;
 using com.alrania.engine.font;
 using com.alrania.engine.adapters;

@@ -2,7 +2,6 @@ using com.alrania.engine;
 using com.alrania.engine.adapters;
 using com.alrania.engine.font;
 using com.alrania.engine.gameobject;
-using com.alrania.engine.susepend;
 using com.alrania.engine.input;
 using com.alrania.engine.script;
 using com.alrania.engine.statehandling;
@@ -80,7 +79,7 @@ namespace com.alrania.games.flowers.appstates {
 			engine.setNullScene();
 			engine.gameObjectManager.clearAll();
 
-			ending1AnimationObject = engine.gameObjectManager.addObject(GameObjectType.EFFECT, ending1Animation, script);
+			ending1AnimationObject = engine.gameObjectManager.addObject(GameObjectManager.NON_INTERACITVE, ending1Animation, script);
 			ending1AnimationObject.animationRunnerVariables.setAnimation(3);
 			
 			endingTexts.reset();

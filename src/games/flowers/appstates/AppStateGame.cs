@@ -1,17 +1,13 @@
 using com.alrania.engine;
 using com.alrania.engine.adapters;
 using com.alrania.engine.background;
-using com.alrania.engine.experiment;
 using com.alrania.engine.font;
 using com.alrania.engine.gameobject;
 using com.alrania.engine.input;
 using com.alrania.engine.script;
 using com.alrania.engine.transitions;
 using com.alrania.engine.util;
-using com.alrania.engine.generators;
-using com.alrania.engine.gameobject.arrangement;
 using com.alrania.games.flowers.appstates.game;
-using com.alrania.engine.enemies;
 
 namespace com.alrania.games.flowers.appstates
 {

@@ -2,7 +2,6 @@ using System;
 using com.alrania.engine;
 using com.alrania.engine.input;
 using com.alrania.engine.script;
-using com.alrania.engine.scene2d;
 using com.alrania.engine.util;
 using com.alrania.engine.font;
 using com.alrania.engine.adapters;
@@ -72,7 +71,7 @@ namespace com.alrania.games.flowers.appstates {
 		public bool frameUpdate(AppStateManager parentStateManager, Engine engine, WindowInputHelper[] inputAdapters) {
 			// The skip path returns at once, so neither the timer nor the texts advance on that
 			// frame.
-			if (inputAdapters[0].isPressedUnrepeated(WindowInputHelper.INPUT_A)) {
+			if (inputAdapters[0].isPressedUnrepeated(WindowInputHelper.FIRE_1)) {
 				engine.soundEffectCollection.get("sounds/ping.wav").play(1, false);
                 res.set("start", 1);
                 parentStateManager.next("title", 30, res);

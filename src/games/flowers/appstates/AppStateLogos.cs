@@ -4,11 +4,7 @@ using com.alrania.games.flowers;
 using com.alrania.engine.adapters;
 using com.alrania.engine.gameobject;
 using com.alrania.engine.util;
-using com.alrania.engine.agent;
 using com.alrania.engine.input;
-using com.alrania.engine.rendering;
-using com.alrania.engine.collision;
-using com.alrania.engine.animation;
 using com.alrania.engine.script;
 using com.alrania.engine;
 using com.alrania.engine.font;
@@ -72,7 +68,7 @@ namespace com.alrania.games.flowers.appstates {
                 return;
             }
             font.drawText(107, 48, "Sponsored by TALDAREL.EXAMPLE", 0);
-            taldarelLogo.draw(176, 96, 0, 0, 0, 1, 1, 1, 1, 1, 4, 1, 1, 1);
+            taldarelLogo.draw(176, 96, 0, 0, 0, 1, 1, 1, 1, 1, 4, 1, 1, 1, false);
         }
 
         public bool emmiterCreated(int objectType, GameObject gameObject, Script script, GameObjectManager gameObjectManager, Engine engine, GameObject createdBy) {

@@ -3,7 +3,6 @@ using com.alrania.engine;
 using com.alrania.engine.input;
 using com.alrania.engine.gameobject;
 using com.alrania.engine.script;
-using com.alrania.engine.scene2d;
 using com.alrania.engine.util;
 using com.alrania.engine.adapters;
 using com.alrania.engine.font;

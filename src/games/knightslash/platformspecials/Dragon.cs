@@ -2,7 +2,6 @@ using com.alrania.engine.gameobject;
 using com.alrania.engine.script;
 using com.alrania.engine;
 using com.alrania.engine.util;
-using com.alrania.engine.debug;
 
 namespace com.alrania.games.knightslash.platformspecials
 {

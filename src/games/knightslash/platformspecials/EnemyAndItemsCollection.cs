@@ -1,6 +1,5 @@
 using Microsoft.Xna.Framework;
 using com.alrania.engine;
-using com.alrania.engine.bulletpattern;
 using com.alrania.engine.gameobject;
 using com.alrania.engine.script;
 using com.alrania.games.knightslash.platformspecials;

@@ -1,6 +1,5 @@
 using com.alrania.engine;
 using com.alrania.engine.gameobject;
-using com.alrania.engine.gameobject.initer;
 using com.alrania.engine.script;
 
 namespace com.alrania.games.knightslash.platformspecials {
@@ -26,7 +25,7 @@ namespace com.alrania.games.knightslash.platformspecials {
 			objectInit.energy = 9999; // Almost immortal
 			objectInit.collisionWith = 2;
 			objectInit.position.init(x + 40, y);
-			engine.gameObjectManager.addObject(GameObjectType.ENEMY, objectInit, script);
+			engine.gameObjectManager.addObject(GameObjectManager.ENEMY, objectInit, script);
 		}
 	}
 }

@@ -5,7 +5,6 @@ using com.alrania.engine.gameobject;
 using com.alrania.engine.input;
 using com.alrania.engine.script;
 using com.alrania.engine.util;
-using com.alrania.games.knightslash.board.platformspecials;
 using com.alrania.games.knightslash.platformspecials;
 using com.alrania.games.knightslash.states;
 using com.alrania.games.kng;

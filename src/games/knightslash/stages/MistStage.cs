@@ -14,7 +14,7 @@ namespace com.alrania.games.knightslash.stages {
 		private const int MULTIPLIER = 300;
 		private int time;
 		private CharacterIntArray lengthCia = new CharacterIntArray(10);
-		private com.alrania.games.knightslash.platformspecials.PlatformSpecial[] randomPlatformSpecialTab = new com.alrania.games.knightslash.platformspecials.PlatformSpecial[6];
+		private com.alrania.games.knightslash.PlatformSpecial[] randomPlatformSpecialTab = new com.alrania.games.knightslash.PlatformSpecial[6];
 		private com.alrania.engine.gameobject.GameObject boardPieces;
 		private Script script;
 		private ProgressBar progressBar;

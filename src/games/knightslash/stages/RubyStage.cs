@@ -52,7 +52,7 @@ namespace com.alrania.games.knightslash.stages
 			boardPieces.position.x = x;
 			boardPieces.position.y = y;
 			boardPieces.animationRunnerVariables.animation=6;
-			engine.gameObjectManager.addObject (tile.alpha==1f?0:20, 4, boardPieces, script);
+			engine.gameObjectManager.addObject (tile.alpha==1f?0:20, 4, boardPieces, script, null);
 		}
 
 		public PlatformSpecial[] getPlatformSpecialTab ()

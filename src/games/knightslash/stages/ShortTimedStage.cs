@@ -4,7 +4,6 @@ using com.alrania.engine.font;
 using com.alrania.engine;
 using com.alrania.engine.gameobject;
 using com.alrania.engine.util;
-using com.alrania.engine.sprites;
 
 namespace com.alrania.games.knightslash.stages
 {

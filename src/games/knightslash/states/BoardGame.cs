@@ -6,7 +6,6 @@ using com.alrania.engine.input;
 using com.alrania.engine.gameobject;
 using com.alrania.engine.statehandling;
 using com.alrania.engine.font;
-using com.alrania.games.knightslash.enemy;
 using com.alrania.games.knightslash.shop;
 using com.alrania.engine.windowsystem;
 using com.alrania.games.knightslash.popup;
@@ -499,7 +498,7 @@ namespace com.alrania.games.knightslash.states
 
 		public void draw (Engine engine)
 		{
-			bkg.draw (0f, 0f, -bkg.getWidth () / 2, -bkg.getHeight () / 2, 0f, 1, 1, 1f, 1f, 1f, 0, 1f, 1f, 1f);
+			bkg.draw (0f, 0f, -bkg.getWidth () / 2, -bkg.getHeight () / 2, 0f, 1, 1, 1f, 1f, 1f, 0, 1f, 1f, 1f, false);
 			for (int y = 0; y < 6; y++) {
 				for (int x = 0; x < MAX_X; x++) {
 					float xPos = xx + x * TILE_SPACE;

@@ -53,11 +53,11 @@ namespace com.alrania.games.knightslash.states
 		public void draw (float x, float y)
 		{
 			if (image == null || !visible) {
-				vignette.draw (x, y,0f, 0, 0, 1, 1, 1f, 1f, 1f, 2f, 1f, 1f, 1f);
+				vignette.draw (x, y,0f, 0, 0, 1, 1, 1f, 1f, 1f, 2f, 1f, 1f, 1f, false);
 				return;
 			}
-			image.draw (x, y,0f, 0, 0, 1, 1, alpha, scale, scale, 2f, 1f, 1f, 1f);
-			vignette.draw (x, y,0f, 0, 0, 1, 1, 1f, 1f, 1f, 2.1f, 1f, 1f, 1f);
+			image.draw (x, y,0f, 0, 0, 1, 1, alpha, scale, scale, 2f, 1f, 1f, 1f, false);
+			vignette.draw (x, y,0f, 0, 0, 1, 1, 1f, 1f, 1f, 2.1f, 1f, 1f, 1f, false);
 		}
 
 		public void update ()

@@ -66,7 +66,7 @@ namespace com.alrania.games.zombie.weapons
 
 			mainBulletInit.movement.speed = 12;
 
-			GameObject bullet = engine.gameObjectManager.addObject(GameObjectManager.BULLET, mainBulletInit, nullScript);
+			GameObject bullet = engine.gameObjectManager.addObject(GameObjectManager.MAIN_BULLET, mainBulletInit, nullScript);
 			// A null result means no bullet was spawned, so only a real bullet gets its counter
 			// set.
 			if (bullet != null)

@@ -4,8 +4,6 @@ using com.alrania.engine.adapters;
 using com.alrania.engine.font;
 using com.alrania.engine.gameobject;
 using com.alrania.engine.input;
-using com.alrania.engine.map;
-using com.alrania.engine.particle;
 using com.alrania.engine.scene;
 using com.alrania.engine.script;
 using com.alrania.engine.util;
@@ -716,7 +714,7 @@ namespace com.alrania.games.flowers.appstates.game
                 engine.getGlobalEvents().setEvent(2, 0);
                 return true;
             }
-            if(InputAdapters[0].isPressedUnrepeated(InputType.PAUSE_GAME))
+            if(InputAdapters[0].isPressedUnrepeated(WindowInputHelper.START))
             {
                 engine.windowCollection.showWindow("pause",true);
             }

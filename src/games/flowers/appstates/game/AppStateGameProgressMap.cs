@@ -7,11 +7,9 @@ namespace com.alrania.games.flowers.appstates.game
 	using com.alrania.engine.util;
 	using com.alrania.engine.font;
 	using com.alrania.engine.gameobject;
-	using com.alrania.engine.constants;
 	using com.alrania.engine.script;
 	using com.alrania.engine.script.util;
 	using com.alrania.engine.input;
-	using com.alrania.engine.scene.map;
 	using com.alrania.engine.adapters;
 
 	/// <summary>

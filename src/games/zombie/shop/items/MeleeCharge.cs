@@ -1,5 +1,3 @@
-using com.alrania.engine.mainmenu.menus;
-using com.alrania.engine.android;
 using com.alrania.games.zombie.shop;
 using com.alrania.engine.util;
 using com.alrania.engine.adapters;
