@@ -4,7 +4,6 @@ using com.alrania.engine.gameobject.animation;
 using com.alrania.engine.input;
 using com.alrania.engine.script;
 using com.alrania.engine.util;
-using com.alrania.games.knightslash.states;
 
 namespace com.alrania.games
 {

@@ -400,15 +400,15 @@ namespace com.alrania.games
 		}
 		
 		public void drawBarWithStart(Engine engine, int x, int y, int b, int pow, int max) {
-			engine.getFontCollection ().getFont ("font_specials.png").drawCharacter (x, y, b);
+			engine.getFontCollection ().getFont ("font_specials.png").drawCharacter (x, y, b, 0);
 			x += 8;
-			engine.getFontCollection ().getFont ("font_specials.png").drawCharacter (x, y, b + 1);
+			engine.getFontCollection ().getFont ("font_specials.png").drawCharacter (x, y, b + 1, 0);
 			x += 2;
 			drawBar (engine, x, y, b + 2, pow, max);
 		}
 
 		public void drawBar(Engine engine, int x, int y, int b, int pow, int max) {
-			engine.getFontCollection ().getFont ("font_specials.png").drawCharacter(x, y, b);
+			engine.getFontCollection ().getFont ("font_specials.png").drawCharacter(x, y, b, 0);
 			x += 8;
 			// One two-glyph segment per unit up to max, 16 wide each. Filled ones use glyphs b and
 			// b+1, empty ones b+2 and b+3. The end cap uses b+5 relative to the bar's base glyph.
@@ -416,16 +416,16 @@ namespace com.alrania.games
 				drawBarPoint(engine, x, y, b + 1, pow, i);
 				x += 16;
 			}
-			engine.getFontCollection ().getFont ("font_specials.png").drawCharacter (x, y, b + 5);
+			engine.getFontCollection ().getFont ("font_specials.png").drawCharacter (x, y, b + 5, 0);
 		}
 
 		private void drawBarPoint(Engine engine, int x, int y, int b, int pow, int place) {
 			if (pow >= place) {
-				engine.getFontCollection ().getFont ("font_specials.png").drawCharacter(x, y, b);
-				engine.getFontCollection ().getFont ("font_specials.png").drawCharacter (x + 8, y, b + 1);
+				engine.getFontCollection ().getFont ("font_specials.png").drawCharacter(x, y, b, 0);
+				engine.getFontCollection ().getFont ("font_specials.png").drawCharacter (x + 8, y, b + 1, 0);
 			} else {
-				engine.getFontCollection ().getFont ("font_specials.png").drawCharacter(x, y, b + 2);
-				engine.getFontCollection ().getFont ("font_specials.png").drawCharacter (x + 8, y, b + 3);
+				engine.getFontCollection ().getFont ("font_specials.png").drawCharacter(x, y, b + 2, 0);
+				engine.getFontCollection ().getFont ("font_specials.png").drawCharacter (x + 8, y, b + 3, 0);
 			}
 		}
 

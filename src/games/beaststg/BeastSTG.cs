@@ -1,13 +1,11 @@
 using System;
 using com.alrania.engine.adapters;
 using com.alrania.engine.background;
-using com.alrania.engine.collisiondetection;
 using com.alrania.engine.font;
 using com.alrania.engine.gameadapters;
 using com.alrania.engine.gameobject;
 using com.alrania.engine.gameobject.bulletscript;
 using com.alrania.engine.input;
-using com.alrania.engine.sound;
 using com.alrania.engine.statehandling;
 using com.alrania.engine.transitions;
 using com.alrania.engine.util;
@@ -321,7 +319,7 @@ public class BeastSTG : EngineCallback, WindowActionListener {
 		Image2D ovalImage = this.engine.imageCollection.getImage("oval_shadow.png");
 		
 		GameObjectProperties ge10 = gameObjectPropertiesCollection.get("boss_1.g2d");
-		ge10.setShadowWithImage(ovalImage, 0.3f, 4f, 52f, 0.1f, 1f, 1f, color);
+		ge10.setShadowWithImage(ovalImage, 0.3f, 4f, 52f, 0.1f, 1f, 1f, color, null);
 		beastiary.add("Guardian I", "One of the Akoya Lords. No other data were managed to be retrieved.", ge10, null, 0, scripts.nullScript, 0);
 		
 		GameObjectProperties ge11 = gameObjectPropertiesCollection.get("boss_1_shoulder.g2d");
@@ -336,13 +334,13 @@ public class BeastSTG : EngineCallback, WindowActionListener {
 
 		
 		GameObjectProperties ge14 = gameObjectPropertiesCollection.get("boss_4.g2d");
-		ge14.setShadowWithImage(ovalImage, 0.3f, 0, 32f, 0.1f, 2f, 1f, color);
+		ge14.setShadowWithImage(ovalImage, 0.3f, 0, 32f, 0.1f, 2f, 1f, color, null);
 		ge14.animatedObject.setAutoAimFor("head", 1);
 		ge14.animatedObject.setAutoAimFor("head2", 1);
 		beastiary.add("Guardian IV", "The 4th Akoya Lord encountered. No other data were managed to be retrieved.", ge14, null, 1, scripts.nullScript, 0);
 		
 		GameObjectProperties ge15 = gameObjectPropertiesCollection.get("boss_5.g2d");
-		ge15.setShadowWithImage(ovalImage, 0.3f, 0, 72f, 0.1f, 1f, 1f, color);
+		ge15.setShadowWithImage(ovalImage, 0.3f, 0, 72f, 0.1f, 1f, 1f, color, null);
 		beastiary.add("Guardian V", "The 5th Akoya Lord encountered. No other data were managed to be retrieved.", ge15, null, 1, scripts.nullScript, 0);
 		
 		
@@ -350,7 +348,7 @@ public class BeastSTG : EngineCallback, WindowActionListener {
 		ge16.setShadow(0.3f, 12, 12, 0.1f, 1, 1, color, null);
 
 		GameObjectProperties ge17 = gameObjectPropertiesCollection.get("boss_6.g2d");
-		ge17.setShadowWithImage(ovalImage, 0.3f, 0, 42f, 0.1f, 3f, 1.5f, color);
+		ge17.setShadowWithImage(ovalImage, 0.3f, 0, 42f, 0.1f, 3f, 1.5f, color, null);
 		beastiary.add("Guardian VI", "The 6th Akoya Lord encountered. No other data were managed to be retrieved.", ge17, null, 1, scripts.nullScript, 0);
 		
 		
@@ -359,7 +357,7 @@ public class BeastSTG : EngineCallback, WindowActionListener {
 		ge18.animatedObject.setAutoAimFor("unnamed#4", 1);
 		
 		GameObjectProperties ge19 = gameObjectPropertiesCollection.get("boss_7.g2d");
-		ge19.setShadowWithImage(ovalImage, 0.3f, 0, 52f, 0.1f, 1.5f, 1f, color);
+		ge19.setShadowWithImage(ovalImage, 0.3f, 0, 52f, 0.1f, 1.5f, 1f, color, null);
 		beastiary.add("Guardian VII", "The Mabe Over Lord encountered. No other data were managed to be retrieved.", ge19, null, 1, scripts.nullScript, 0);
 
 		
@@ -423,7 +421,7 @@ public class BeastSTG : EngineCallback, WindowActionListener {
 		// Mission progress, catalogue encounters and music changes happen only in the Playing
 		// state. Preview objects in the catalogue never count.
 		if (this.stateManager.isState(STATE_PLAYING)) {
-			if (gameObject.objectType == GameObject.TYPE_ENEMY_UNPROTECTED) {
+			if (gameObject.objectType == GameObjectManager.ENEMY) {
 				this.missionManager.missionObjectCreated(gameObject.propertiesName);
 				this.beastiaryManager.beastEncountered(gameObject.properties, gameObject.extraInteger);
 				this.statePlaying.objectCreated(gameObject);
@@ -432,7 +430,7 @@ public class BeastSTG : EngineCallback, WindowActionListener {
 			// the final boss music needs to be loaded when final boss spawns
 			if ("warning_sign.g2d".Equals(gameObject.propertiesName) || "boss_7.g2d".Equals(gameObject.propertiesName)) {
 				this.musicHandler.stop();
-				this.musicHandler.play(MusicHandler.STAGE_LAST_LOOP);
+				this.musicHandler.play(MusicHandler.BOSS_SONG);
 				// Both the warning sign and the final boss are pinned in screen space at the
 				// horizontal centre, 100 pixels down. Only the warning sign is raised to z = 5.
 				gameObject.relative.value = RelativeType.SCREEN;
@@ -477,7 +475,7 @@ public class BeastSTG : EngineCallback, WindowActionListener {
 	
 		this.pressStartPic.draw(SCREEN_HALF_WIDTH, 0, 0, -this.pressStartPic.getHeight() / 2, 0, 1, 1, 1, 1, 1, 4, 1, 1, 1, false);
 		// The text sits at y = 352 - 32 - 32 - 2 = 286.
-		this.font16.drawAnchoredText(SCREEN_HALF_WIDTH, 352 - 32 - 32 - 2, "Press Start", Font.ALIGN_CENTER, Font.ORANGE, Font.BLACK, 1, 2);
+		this.font16.drawAnchoredText(SCREEN_HALF_WIDTH, 352 - 32 - 32 - 2, "Press Start", Font.CENTERED, Font.ORANGE, Font.BLACK, 1, 2);
 	}
 
 	public  bool shouldQuit() {
@@ -591,7 +589,7 @@ public class BeastSTG : EngineCallback, WindowActionListener {
 		
 		// This reads controllers 0 and 1 directly, so the array must hold at least two entries.
 		// Once set, the started flag is never cleared here.
-		if (inputAdapters[0].isPressed(InputType.BUTTON_EIGHT) || inputAdapters[1].isPressed(InputType.BUTTON_EIGHT)) {
+		if (inputAdapters[0].isPressed(WindowInputHelper.START) || inputAdapters[1].isPressed(WindowInputHelper.START)) {
 			this.pressedStart = true;
 		}
 		

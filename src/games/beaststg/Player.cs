@@ -335,9 +335,9 @@ namespace com.alrania.games.beaststg
 			this.cia.reset();
 			this.cia.add(this.score);
 			if (this.score > Title.tmpHiscore[0].score) {
-				this.font.drawAnchoredText (15, 17, this.cia, 1, Font.RED, Font.WHITE, factor);
+				this.font.drawAnchoredText (15, 17, this.cia, 1, Font.RED, Font.WHITE, factor, 0);
 			} else {
-				this.font.drawAnchoredText (15, 17, this.cia, 1, Font.BLACK, Font.WHITE, factor);
+				this.font.drawAnchoredText (15, 17, this.cia, 1, Font.BLACK, Font.WHITE, factor, 0);
 			}
 			
 			int fullfillment = missionManager.getFullfillmentStatus ();
@@ -371,7 +371,7 @@ namespace com.alrania.games.beaststg
 			                   (float)(this.playerType.getHudShip().getHeight()/2), 0, 1, 1, factor, 1, 1, 4, 1, 1, 1, false);
 			this.cia.reset();
 			this.cia.add(this.lives);
-			this.font.drawAnchoredText (15, 327, this.cia, 1, Font.DARK_BLUE, Font.WHITE, factor);
+			this.font.drawAnchoredText (15, 327, this.cia, 1, Font.DARK_BLUE, Font.WHITE, factor, 0);
 			
 			x = BeastSTG.SCREEN_WIDTH - 15 - 3;
 			y = 327;

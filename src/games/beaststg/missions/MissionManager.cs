@@ -182,7 +182,7 @@ namespace com.alrania.games.beaststg.missions
             // The background is shifted left by 3 pixels per character of the headline plus 7, so
             // it lines up with the centred text for a glyph width of about 6.
             hudBkg.draw(BeastSTG.SCREEN_HALF_WIDTH - 7 - 3 * selectMissionText.Length, y - 5, -hudBkg.getWidth() / 2, -hudBkg.getHeight() / 2, 0, 1, 1, 0.6f, 1, 1, 4, 1, 1, 1, false);
-            font.drawAnchoredText(BeastSTG.SCREEN_HALF_WIDTH, y, selectMissionText, 1, Font.RED, Font.WHITE);
+            font.drawAnchoredText(BeastSTG.SCREEN_HALF_WIDTH, y, selectMissionText, 1, Font.RED, Font.WHITE, 1, 2);
             int i = 36;
             y += 44 - 4;
             for (int a = 0; a < MISSIONS_PER_STAGE; a++)

@@ -2,7 +2,6 @@ using com.alrania.engine;
 using com.alrania.engine.scene;
 using com.alrania.engine.statehandling;
 using com.alrania.games.beaststg.beastiary;
-using com.alrania.status;
 using com.alrania.engine.input;
 
 namespace com.alrania.games.beaststg.states {
@@ -29,10 +28,10 @@ namespace com.alrania.games.beaststg.states {
 			}
 
 			if (manager.hasBeastsUnlocked() > 1) {
-				if (inputAdapters[0].isPressedUnrepeated(WindowInputHelper.FORWARD)) {
+				if (inputAdapters[0].isPressedUnrepeated(WindowInputHelper.RIGHT)) {
                     manager.showNext();
 				}
-				if (inputAdapters[0].isPressedUnrepeated(WindowInputHelper.BACKWARD)) {
+				if (inputAdapters[0].isPressedUnrepeated(WindowInputHelper.LEFT)) {
 					manager.showPrevious();
 				}
 			}

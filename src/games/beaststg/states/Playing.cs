@@ -8,7 +8,6 @@ using com.alrania.engine.input;
 using com.alrania.engine.scene;
 using com.alrania.engine.script;
 using com.alrania.engine.statehandling;
-using com.alrania.engine.storage.score;
 using com.alrania.engine.util;
 using com.alrania.games.beaststg.beastiary;
 using com.alrania.games.beaststg.missions;
@@ -145,7 +144,7 @@ namespace com.alrania.games.beaststg.states
             bossMeterImage = engine.imageCollection.getImage("unsourced/white32x32.png");
         }
 
-        public override void update(StateManager stateManager, Engine engine, WindowInputHelper[] inputAdapters)
+        public void update(StateManager stateManager, Engine engine, WindowInputHelper[] inputAdapters)
         {
             // The game-over countdown runs before the pause check, so a quit still leaves the
             // state while paused. When it reaches zero the state changes at once and no other
@@ -273,7 +272,7 @@ namespace com.alrania.games.beaststg.states
         /// first-play flag and 3 pearlX. currentStage indexes both stageFilenames and
         /// bossEnergyDotTab, so it must be between 0 and 6.
         /// </summary>
-        public override void init(Engine engine, StateResult result)
+        public void init(Engine engine, StateResult result)
         {
             bossGotHitTimer = 0;
 	        bossOn = false;
@@ -354,7 +353,7 @@ namespace com.alrania.games.beaststg.states
             missionManager.setTotalNumberOfObjectsOnScreen(engine.getScene());
         }
 
-        public override void draw(Engine engine)
+        public void draw(Engine engine)
         {
             this.player.draw(engine);
 
@@ -375,7 +374,7 @@ namespace com.alrania.games.beaststg.states
                 if (lastNum != energyScaled)
                 {
                     bossGotHitTimer = MAX_BOSS_HIT_TIME;
-                    bossHit.play(1);
+                    bossHit.play(1, false);
                 }
 
                 lastNum = energyScaled;
@@ -392,7 +391,7 @@ namespace com.alrania.games.beaststg.states
 
                 for (int i = 0; i < energyScaled; i++)
                 {
-                    bossMeterImage.draw(x, 32, 0, 0, 0, 1, 1, 0.8f, scale, alpha, 4, 1, 0, 0);
+                    bossMeterImage.draw(x, 32, 0, 0, 0, 1, 1, 0.8f, scale, alpha, 4, 1, 0, 0, false);
 
                     x += inc;
                 }
@@ -408,7 +407,7 @@ namespace com.alrania.games.beaststg.states
         /// "continue" and "quit" both hide the window. quit starts a 30-frame game over instead of
         /// leaving at once.
         /// </summary>
-        public override void actionFired(StateManager stateManager, Engine engine, string action, string parameter, int controllerIndex)
+        public void actionFired(StateManager stateManager, Engine engine, string action, string parameter, int controllerIndex)
         {
             if ("continue".Equals(parameter))
             {
@@ -428,7 +427,7 @@ namespace com.alrania.games.beaststg.states
         /// Returning true appears to cancel the hit. A player main object that is undeadly ignores
         /// everything except type 5 objects, so pickups still register.
         /// </summary>
-        public override bool collisionOccured(GameObject gameObject1, GameObject gameObject2, Engine engine)
+        public bool collisionOccured(GameObject gameObject1, GameObject gameObject2, Engine engine)
         {
             if (gameObject1.objectType == 2)
             {
@@ -449,7 +448,7 @@ namespace com.alrania.games.beaststg.states
             // this down.
             if (playedBeastHitThisFrame == 0 && gameObject1.objectType == 0)
             {
-                beastHit.play(1);
+                beastHit.play(1, false);
                 playedBeastHitThisFrame = 5;
             }
 
@@ -465,7 +464,7 @@ namespace com.alrania.games.beaststg.states
         /// Type 2 objects always return early, so their death adds no score. Only other types reach
         /// addScore at the end.
         /// </summary>
-        public override void objectDead(GameObject go, Engine e)
+        public void objectDead(GameObject go, Engine e)
         {
             if (go.objectType == 2)
             {
@@ -478,10 +477,10 @@ namespace com.alrania.games.beaststg.states
 			        go.toWorldSpace(backgroundPosition);
                     createExplosionBossWithDelays(2, 64, 64, go, e, 9);
                     // The sound is played four times in a row, which stacks the same sample.
-                    argh.play(2);
-                    argh.play(2);
-                    argh.play(2);
-                    argh.play(2);
+                    argh.play(2, false);
+                    argh.play(2, false);
+                    argh.play(2, false);
+                    argh.play(2, false);
 
                     if (player.playerDeadIsItGameOver(x))
                     {
@@ -655,7 +654,7 @@ namespace com.alrania.games.beaststg.states
 		        {
 			        bossOn = false;
 			        
-                    bossHit.play(1);
+                    bossHit.play(1, false);
                     createDebris(155, 80, 80, go.position, e);
                     createExplosionBossWithDelays(34, 160, 160, go, e, 4);
 
@@ -782,8 +781,8 @@ namespace com.alrania.games.beaststg.states
         /// </summary>
         private void createExplosionBossWithDelays(int num, int w, int h, GameObject go, Engine e, int delayDelta)
         {
-            beastExpl2.play(1);
-            beastExpl2.play(1);
+            beastExpl2.play(1, false);
+            beastExpl2.play(1, false);
 
             // delay and smokeDelay are fields, so they are shared with createExplosionLarge and
             // are reset on every call.
@@ -836,11 +835,11 @@ namespace com.alrania.games.beaststg.states
         {
             if (num > 1)
             {
-                beastExpl2.play(1);
+                beastExpl2.play(1, false);
             }
             else
             {
-                beastExpl.play(1);
+                beastExpl.play(1, false);
             }
 
             // The tint falls in equal steps toward black. Example: num 2 gives a step of 1/3, so

@@ -184,18 +184,18 @@ namespace com.alrania.games.beaststg.states
         {
             // Shadow pass: it is offset by shadowY and drawn at alpha 0.2 with a zero colour, so
             // it is drawn before the logo and sits underneath it.
-            titleImage.draw(BeastSTG.SCREEN_HALF_WIDTH + shadowY, 110 + shadowY + y, 0, 0, y * 2, 1, 1, 0.2f, 1, rotateScale, 4, 0, 0, 0);
-            titleImage.draw(BeastSTG.SCREEN_HALF_WIDTH, 110 + y, 0, 0, y * 2, 1, 1, 1, 1, rotateScale, 4, 1, 1, 1);
+            titleImage.draw(BeastSTG.SCREEN_HALF_WIDTH + shadowY, 110 + shadowY + y, 0, 0, y * 2, 1, 1, 0.2f, 1, rotateScale, 4, 0, 0, 0, false);
+            titleImage.draw(BeastSTG.SCREEN_HALF_WIDTH, 110 + y, 0, 0, y * 2, 1, 1, 1, 1, rotateScale, 4, 1, 1, 1, false);
 
-            font.drawAnchoredText(BeastSTG.SCREEN_HALF_WIDTH, 16, tmpHiscoreText, 1, Font.DARK_RED);
-            font.drawAnchoredText(BeastSTG.SCREEN_HALF_WIDTH, 26, tmpHiscoreTextRow2, 1, Font.DARK_RED);
+            font.drawAnchoredText(BeastSTG.SCREEN_HALF_WIDTH, 16, tmpHiscoreText, 1, Font.DARK_RED, 1, 2);
+            font.drawAnchoredText(BeastSTG.SCREEN_HALF_WIDTH, 26, tmpHiscoreTextRow2, 1, Font.DARK_RED, 1, 2);
 
             if (qrCode)
             {
                 // qrCodeImage is assigned only in the Xbox upload branch, and qrCode is set true
                 // only there, so this draw never runs on other platforms.
-                whiteSquare.draw(BeastSTG.SCREEN_HALF_WIDTH, 176, 0, 0, 0, 1, 1, 0.8f, 6, 11, 4.8f, 1, 1, 1);
-                qrCodeImage.draw(BeastSTG.SCREEN_HALF_WIDTH, 176, 0, 0, 0, 1, 1, 1, 2, 2, 5, 1, 1, 1);
+                whiteSquare.draw(BeastSTG.SCREEN_HALF_WIDTH, 176, 0, 0, 0, 1, 1, 0.8f, 6, 11, 4.8f, 1, 1, 1, false);
+                qrCodeImage.draw(BeastSTG.SCREEN_HALF_WIDTH, 176, 0, 0, 0, 1, 1, 1, 2, 2, 5, 1, 1, 1, false);
             }
         }
 
