@@ -1,6 +1,4 @@
 using System;
-using System.Linq;
-using System.Reflection;
 using com.alrania.engine.adapters;
 using com.alrania.engine.gameobject;
 using com.alrania.games.beaststg.beastiary;
@@ -10,28 +8,9 @@ using Xunit;
 
 public class BeastSTGTests
 {
-    // The mission and beast texts go through ColorFormatedText, which reads characters and
-    // "<r,g,b>" tags through the engine's string and resource adapters: answer just those calls.
-    public class TextAdapters : DispatchProxy
-    {
-        protected override object Invoke(MethodInfo method, object[] a)
-        {
-            switch (method.Name)
-            {
-                case "characterAt": return (int)((string)a[0])[(int)a[1]];
-                case "getSubstring": return ((string)a[2]).Substring((int)a[0], (int)a[1] - (int)a[0]);
-                case "split": return ((string)a[0]).Split((string)a[1]);
-                case "removeWhitespaces": return string.Concat(((string)a[0]).Where(c => !char.IsWhiteSpace(c)));
-                case "parseIntFromString": return int.Parse((string)a[0]);
-                default: throw new NotSupportedException(method.Name);
-            }
-        }
-    }
-
     public BeastSTGTests()
     {
-        StaticHolder.stringFunctions = DispatchProxy.Create<StringFunctionAdapter, TextAdapters>();
-        StaticHolder.resources = DispatchProxy.Create<Resources, TextAdapters>();
+        Adapters.Install();
     }
 
     // Mission status: 0 failed, 1 running, 2 fulfilled.

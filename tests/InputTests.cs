@@ -1,3 +1,4 @@
+using com.alrania.engine.adapters;
 using com.alrania.engine.input;
 using Xunit;
 using W = com.alrania.engine.input.WindowInputHelper;
@@ -47,10 +48,11 @@ public class InputTests
         Assert.False(rec.add(1, W.FIRE_2, true));
         Assert.False(rec.add(5, W.FIRE_2, false));
         Assert.True(rec.add(6, W.UP, true));
-        rec.saveAndClear("demo.txt");
-        Assert.Equal("1:5=true;\n5:5=false;\n", Adapters.Saved);
+        rec.saveAndClear("test_demo.txt");
+        string saved = StaticHolder.resources.loadString("test_demo.txt");
+        Assert.Equal("1:5=true;\n5:5=false;", saved);
         Assert.Equal(0, rec.index);
-        var pad = Demo(Adapters.Saved);
+        var pad = Demo(saved);
         pad.updatePlayback(1, 0);
         Assert.True(pad.getFireButton2());
     }

@@ -470,11 +470,12 @@ namespace GameEngine2D
                     rect.Width = windowSizeW;
                     rect.Height = windowSizeH;
 
-                    spriteBatch.Draw(tempScreen, rect, Color.White);
+                    // The wallpaper goes first: both lie at depth 0, so the picture is drawn over it.
                     if (this.wallPaperOn)
                     {
                         spriteBatch.Draw(frame, frameRect, Color.White);
                     }
+                    spriteBatch.Draw(tempScreen, rect, Color.White);
                 }
             }
             

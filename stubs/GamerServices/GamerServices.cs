@@ -18,7 +18,7 @@ namespace Microsoft.Xna.Framework.GamerServices
 
     public static class Guide
     {
-        /// <summary>Set from the start's "trial" argument; unpaid is answered either way.</summary>
+        /// <summary>Set from the start's "trial" argument: trial even once purchased.</summary>
         public static bool SimulateTrialMode { get; set; }
 
         /// <summary>Only a test's own call sets this.</summary>
@@ -26,7 +26,7 @@ namespace Microsoft.Xna.Framework.GamerServices
 
         public static bool IsTrialMode
         {
-            get { return !purchasedForTest; }
+            get { return SimulateTrialMode || !purchasedForTest; }
         }
 
         public static bool IsVisible

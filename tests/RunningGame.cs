@@ -1,0 +1,86 @@
+using System;
+using System.Diagnostics;
+using System.Reflection;
+using System.Threading;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.GamerServices;
+using Xunit;
+using com.alrania.engine;
+using com.alrania.games.beaststg;
+using GameEngine2D;
+
+/// <summary>
+/// The real program, started once for the test run through Program.Main under the X display the
+/// test command opens, with the stand-in pad. Keys go in through X (xdotool), as a player types.
+/// </summary>
+public sealed class RunningGame : IDisposable
+{
+    public Game1 Game;
+    readonly Thread thread;
+
+    public RunningGame()
+    {
+        // Bought, so only the start's argument can make this a trial.
+        Guide.purchasedForTest = true;
+        MethodInfo main = typeof(Game1).Assembly.GetType("GameEngine2D.Program").GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static);
+        thread = new Thread(() => main.Invoke(null, new object[] { new[] { "tRiAl" } })) { IsBackground = true };
+        thread.Start();
+        Assert.True(WaitFor(() => (Game = (Game1)typeof(Game).GetProperty("Instance", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)) != null && Beast != null, 60));
+    }
+
+    public Engine Engine { get { return Get<Engine>(Game, "engine"); } }
+    public BeastSTG Beast { get { return Get<object>(Game, "engineCallback") as BeastSTG; } }
+
+    public static T Get<T>(object o, string field)
+    {
+        return (T)o.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(o);
+    }
+
+    public static bool WaitFor(Func<bool> condition, double seconds = 15)
+    {
+        Stopwatch watch = Stopwatch.StartNew();
+        while (watch.Elapsed.TotalSeconds < seconds)
+        {
+            try
+            {
+                if (condition())
+                {
+                    return true;
+                }
+            }
+            catch (NullReferenceException)
+            {
+            }
+            Thread.Sleep(20);
+        }
+        return false;
+    }
+
+    /// <summary>Holds a key (an X key name: a, z, x, Left, ...) long enough for a few frames.</summary>
+    public void Press(string key, int milliseconds = 120)
+    {
+        Xdotool("keydown " + key);
+        Thread.Sleep(milliseconds);
+        Xdotool("keyup " + key);
+        Thread.Sleep(80);
+    }
+
+    static void Xdotool(string arguments)
+    {
+        using (Process p = Process.Start(new ProcessStartInfo("xdotool", arguments) { UseShellExecute = false }))
+        {
+            p.WaitForExit();
+        }
+    }
+
+    public void Dispose()
+    {
+        Game.Exit();
+        thread.Join(10000);
+    }
+}
+
+[CollectionDefinition("game", DisableParallelization = true)]
+public class GameCollection : ICollectionFixture<RunningGame>
+{
+}
