@@ -28,6 +28,20 @@ public sealed class RunningGame : IDisposable
         Assert.True(WaitFor(() => (Game = (Game1)typeof(Game).GetProperty("Instance", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)) != null && Beast != null, 60));
     }
 
+    /// <summary>Runs an action on the game's own thread, between two frames.</summary>
+    public void OnGameThread(Action action)
+    {
+        typeof(Game).Assembly.GetType("Microsoft.Xna.Framework.Threading").GetMethod("BlockOnUIThread", new[] { typeof(Action) }).Invoke(null, new object[] { action });
+    }
+
+    /// <summary>A fresh BeastSTG, as Game1 builds it at the start, taken past the press-start screen to the title menu.</summary>
+    public void Restart()
+    {
+        OnGameThread(() => typeof(Game1).GetMethod("reload", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Game, null));
+        Press("a");
+        Assert.True(WaitFor(() => Get<bool>(Beast, "pressedStart") && Engine.windowCollection.getCurrentWindowName() == "title"));
+    }
+
     public Engine Engine { get { return Get<Engine>(Game, "engine"); } }
     public BeastSTG Beast { get { return Get<object>(Game, "engineCallback") as BeastSTG; } }
 
