@@ -31,7 +31,7 @@ public sealed class RunningGame : IDisposable
     /// <summary>Runs an action on the game's own thread, between two frames.</summary>
     public void OnGameThread(Action action)
     {
-        typeof(Game).Assembly.GetType("Microsoft.Xna.Framework.Threading").GetMethod("BlockOnUIThread", new[] { typeof(Action) }).Invoke(null, new object[] { action });
+        typeof(Game).Assembly.GetType("Microsoft.Xna.Framework.Threading").GetMethod("BlockOnUIThread", BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Static, null, new[] { typeof(Action) }, null).Invoke(null, new object[] { action });
     }
 
     /// <summary>A fresh BeastSTG, as Game1 builds it at the start, taken past the press-start screen to the title menu.</summary>
