@@ -226,19 +226,28 @@ public class TitleTests
         var start = new ProcessStartInfo("dotnet", "GameEngine2D.dll") { UseShellExecute = false, RedirectStandardOutput = true };
         using (Process program = Process.Start(start))
         {
-            program.BeginOutputReadLine();
-            string window = null;
-            Assert.True(RunningGame.WaitFor(() => (window = Xdotool("search --pid " + program.Id)).Length > 0, 60));
-            window = window.Split('\n')[0];
-            Xdotool("windowfocus --sync " + window);
-            Assert.Equal(window, Xdotool("getwindowfocus"));
-            System.Threading.Thread.Sleep(3000);
-            game.Press("a");
-            System.Threading.Thread.Sleep(1000);
-            Choose(EXIT);
-            Assert.True(program.WaitForExit(20000));
+            try
+            {
+                program.BeginOutputReadLine();
+                string window = null;
+                Assert.True(RunningGame.WaitFor(() => (window = Xdotool("search --onlyvisible --pid " + program.Id)).Length > 0, 60));
+                window = window.Split('\n')[0];
+                Assert.True(RunningGame.WaitFor(() => Xdotool("windowfocus --sync " + window) != null && Xdotool("getwindowfocus") == window));
+                System.Threading.Thread.Sleep(3000);
+                game.Press("a");
+                System.Threading.Thread.Sleep(1000);
+                Choose(EXIT);
+                Assert.True(program.WaitForExit(20000));
+            }
+            finally
+            {
+                if (!program.HasExited)
+                {
+                    program.Kill();
+                }
+                Xdotool("windowfocus --sync " + Xdotool("search --onlyvisible --pid " + Environment.ProcessId).Split('\n')[0]);
+            }
         }
-        Xdotool("windowfocus --sync " + Xdotool("search --pid " + Environment.ProcessId).Split('\n')[0]);
     }
 
     static string Xdotool(string arguments)
