@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.Reflection;
+using System.Runtime.ExceptionServices;
 using System.Threading;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.GamerServices;
@@ -28,10 +29,26 @@ public sealed class RunningGame : IDisposable
         Assert.True(WaitFor(() => (Game = (Game1)typeof(Game).GetProperty("Instance", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)) != null && Beast != null, 60));
     }
 
-    /// <summary>Runs an action on the game's own thread, between two frames.</summary>
+    /// <summary>Runs an action on the game's own thread, between two frames; what it throws is thrown here.</summary>
     public void OnGameThread(Action action)
     {
-        typeof(Game).Assembly.GetType("Microsoft.Xna.Framework.Threading").GetMethod("BlockOnUIThread", new[] { typeof(Action) }).Invoke(null, new object[] { action });
+        Exception error = null;
+        Action guarded = () =>
+        {
+            try
+            {
+                action();
+            }
+            catch (Exception e)
+            {
+                error = e;
+            }
+        };
+        typeof(Game).Assembly.GetType("Microsoft.Xna.Framework.Threading").GetMethod("BlockOnUIThread", BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Static, null, new[] { typeof(Action) }, null).Invoke(null, new object[] { guarded });
+        if (error != null)
+        {
+            ExceptionDispatchInfo.Capture(error).Throw();
+        }
     }
 
     /// <summary>A fresh BeastSTG, as Game1 builds it at the start, taken past the press-start screen to the title menu.</summary>
@@ -77,6 +94,17 @@ public sealed class RunningGame : IDisposable
         Thread.Sleep(milliseconds);
         Xdotool("keyup " + key);
         Thread.Sleep(80);
+    }
+
+    /// <summary>Holds a key down until KeyUp, as a player keeps a button held.</summary>
+    public void KeyDown(string key)
+    {
+        Xdotool("keydown " + key);
+    }
+
+    public void KeyUp(string key)
+    {
+        Xdotool("keyup " + key);
     }
 
     static void Xdotool(string arguments)

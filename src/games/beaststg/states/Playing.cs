@@ -275,6 +275,7 @@ namespace com.alrania.games.beaststg.states
         public void init(Engine engine, StateResult result)
         {
             bossGotHitTimer = 0;
+            stageOverTimer = 0;
 	        bossOn = false;
             musicHandler.stop();
             pause = false;
