@@ -28,7 +28,6 @@ public class RunTests
         this.game = game;
     }
 
-    StateManager States { get { return RunningGame.Get<StateManager>(game.Beast, "stateManager"); } }
     Player Player { get { return RunningGame.Get<Player>(game.Beast, "player"); } }
     Playing Playing { get { return RunningGame.Get<Playing>(game.Beast, "statePlaying"); } }
     GameObject Ship { get { return Player.mainObject; } }
@@ -55,17 +54,6 @@ public class RunTests
         throw new InvalidOperationException("button " + button + " has no key");
     }
 
-    void Settle(int state, double seconds = 15)
-    {
-        Assert.True(RunningGame.WaitFor(() => States.isState(state) && !game.Engine.transitionManager.isInTransit(), seconds), "state " + state);
-    }
-
-    /// <summary>A window takes input once it has faded in.</summary>
-    void WindowReady(string name)
-    {
-        Assert.True(RunningGame.WaitFor(() => Window == name && RunningGame.Get<float>(game.Engine.windowCollection.getCurrentWindow(), "alpha") >= 1), name);
-    }
-
     /// <summary>Title menu Start, the ship, the stage map and the first mission, up to the ship flown in.</summary>
     void StartStage(int ship = 0, bool restart = true)
     {
@@ -73,20 +61,20 @@ public class RunTests
         {
             game.Restart();
         }
-        WindowReady("title");
+        game.WindowReady("title");
         game.Press("z");
-        Settle(BeastSTG.STATE_SHIPSELECT);
+        game.Settle(BeastSTG.STATE_SHIPSELECT);
         if (ship == 1)
         {
             game.Press("Right");
         }
-        Assert.True(RunningGame.WaitFor(() => RunningGame.Get<int>(States.getState(), "selected") == ship));
+        Assert.True(RunningGame.WaitFor(() => RunningGame.Get<int>(game.States.getState(), "selected") == ship));
         game.Press("z");
-        Settle(BeastSTG.STATE_MAP);
+        game.Settle(BeastSTG.STATE_MAP);
         game.Press("z");
-        Settle(BeastSTG.STATE_MISSIONSELECTION);
+        game.Settle(BeastSTG.STATE_MISSIONSELECTION);
         game.Press("z");
-        Settle(BeastSTG.STATE_PLAYING);
+        game.Settle(BeastSTG.STATE_PLAYING);
         Assert.True(RunningGame.WaitFor(() => RunningGame.Get<int>(Player, "entering") == 0));
     }
 
@@ -251,7 +239,7 @@ public class RunTests
         Assert.Equal(new[] { 3, 2, 1, 0 }, meter);
         Assert.True(Boss.dead);
         Assert.True(Score >= 10000);
-        Settle(BeastSTG.STATE_BONUSCOUNT, 8);
+        game.Settle(BeastSTG.STATE_BONUSCOUNT, 8);
     }
 
     [Fact]
@@ -261,7 +249,7 @@ public class RunTests
         game.Press(BombKey);
         Assert.True(RunningGame.WaitFor(() => Alive(0, "beetle.g2d").Count == 0 && Alive(0, "cage.g2d").Count == 0, 3));
         Thread.Sleep(1500);
-        Assert.True(States.isState(BeastSTG.STATE_PLAYING));
+        Assert.True(game.States.isState(BeastSTG.STATE_PLAYING));
         Assert.Equal(0, RunningGame.Get<int>(Playing, "stageOverTimer"));
 
         Assert.True(Hold(FireKey, () => !BossOn, 5));
@@ -270,11 +258,11 @@ public class RunTests
         // The stage holds until the countdown has run out.
         Assert.True(RunningGame.WaitFor(() =>
         {
-            bool playing = States.isState(BeastSTG.STATE_PLAYING);
+            bool playing = game.States.isState(BeastSTG.STATE_PLAYING);
             Assert.True(playing || RunningGame.Get<int>(Playing, "stageOverTimer") == 0);
             return !playing;
         }, 8));
-        Settle(BeastSTG.STATE_BONUSCOUNT);
+        game.Settle(BeastSTG.STATE_BONUSCOUNT);
     }
 
     [Fact]
@@ -283,14 +271,14 @@ public class RunTests
         StartStage();
         Assert.True(Hold(FireKey, () => !BossOn, 5));
         game.Press("a");
-        WindowReady("pause");
+        game.WindowReady("pause");
         game.Press("Down");
         game.Press("z");
-        Settle(BeastSTG.STATE_TITLE, 5);
+        game.Settle(BeastSTG.STATE_TITLE, 5);
 
         StartStage(restart: false);
         Thread.Sleep(4500);
-        Assert.True(States.isState(BeastSTG.STATE_PLAYING));
+        Assert.True(game.States.isState(BeastSTG.STATE_PLAYING));
         Assert.True(BossOn);
     }
 
@@ -299,7 +287,7 @@ public class RunTests
     {
         StartStage();
         game.Press("a");
-        WindowReady("pause");
+        game.WindowReady("pause");
         Assert.True(RunningGame.Get<bool>(Playing, "pause"));
         int scrollCountdown = RunningGame.Get<int>(Playing, "timeToScroll");
         float x = Ship.position.x;
@@ -314,7 +302,7 @@ public class RunTests
         Assert.True(RunningGame.WaitFor(() => RunningGame.Get<int>(Playing, "timeToScroll") < scrollCountdown));
         game.Press("Left", 300);
         Assert.True(Ship.position.x < x - 16);
-        Assert.True(States.isState(BeastSTG.STATE_PLAYING));
+        Assert.True(game.States.isState(BeastSTG.STATE_PLAYING));
     }
 
     [Fact]
@@ -322,10 +310,10 @@ public class RunTests
     {
         StartStage();
         game.Press("a");
-        WindowReady("pause");
+        game.WindowReady("pause");
         game.Press("Down");
         game.Press("z");
-        Settle(BeastSTG.STATE_TITLE, 5);
+        game.Settle(BeastSTG.STATE_TITLE, 5);
         Assert.Equal("title", Window);
     }
 
@@ -348,7 +336,7 @@ public class RunTests
             Assert.True(RunningGame.WaitFor(() => lost() || !Player.isUndeadly(), 8));
             Assert.True(Hold("Up", lost, 5));
         }
-        Settle(BeastSTG.STATE_TITLE, 8);
+        game.Settle(BeastSTG.STATE_TITLE, 8);
         Assert.Equal("title", Window);
         int score = Score;
         Assert.True(score >= 100);
@@ -364,27 +352,27 @@ public class RunTests
     {
         StartStage();
         Assert.True(Hold(FireKey, () => !BossOn, 5));
-        Settle(BeastSTG.STATE_BONUSCOUNT, 8);
-        State bonusCount = States.getState();
+        game.Settle(BeastSTG.STATE_BONUSCOUNT, 8);
+        State bonusCount = game.States.getState();
         int score = Score, multiplier = RunningGame.Get<int>(bonusCount, "multiplier");
         Assert.Equal(2, RunningGame.Get<int>(bonusCount, "lives"));
         Assert.Equal(3, RunningGame.Get<int>(bonusCount, "bombs"));
 
         // Fire held speeds the count up.
-        Assert.True(Hold("z", () => States.isState(BeastSTG.STATE_MAP), 10));
+        Assert.True(Hold("z", () => game.States.isState(BeastSTG.STATE_MAP), 10));
         int bonus = RunningGame.Get<int>(bonusCount, "totalBonus");
         Assert.True(bonus >= (2 * 2500 + 3 * 800) * multiplier);
         Assert.Equal(score + bonus, Score);
-        Assert.Equal(1, RunningGame.Get<int>(States.getState(), "stage"));
+        Assert.Equal(1, RunningGame.Get<int>(game.States.getState(), "stage"));
         int lives = Player.lives, bombs = Player.bombs;
         score = Score;
 
         // Stage two (its scene is stage_2.s2d) starts with the ships, bombs and score carried on.
-        Settle(BeastSTG.STATE_MAP);
+        game.Settle(BeastSTG.STATE_MAP);
         game.Press("z");
-        Settle(BeastSTG.STATE_MISSIONSELECTION);
+        game.Settle(BeastSTG.STATE_MISSIONSELECTION);
         game.Press("z");
-        Settle(BeastSTG.STATE_PLAYING);
+        game.Settle(BeastSTG.STATE_PLAYING);
         Assert.Equal(1, Playing.getCurrentStage());
         Assert.Equal("stage_2.s2d", game.Engine.getSceneName());
         Assert.True(RunningGame.WaitFor(() => BossOn && Boss.propertiesName == "boss_3.g2d"));
@@ -405,7 +393,7 @@ public class RunTests
             game.KeyDown("z");
             try
             {
-                Assert.True(RunningGame.WaitFor(() => States.isState(stage < 6 ? BeastSTG.STATE_MAP : BeastSTG.STATE_ENDING), 20), "stage " + stage);
+                Assert.True(RunningGame.WaitFor(() => game.States.isState(stage < 6 ? BeastSTG.STATE_MAP : BeastSTG.STATE_ENDING), 20), "stage " + stage);
             }
             finally
             {
@@ -414,19 +402,19 @@ public class RunTests
             }
             if (stage < 6)
             {
-                Assert.Equal(stage + 1, RunningGame.Get<int>(States.getState(), "stage"));
-                Settle(BeastSTG.STATE_MAP);
+                Assert.Equal(stage + 1, RunningGame.Get<int>(game.States.getState(), "stage"));
+                game.Settle(BeastSTG.STATE_MAP);
                 game.Press("z");
-                Settle(BeastSTG.STATE_MISSIONSELECTION);
+                game.Settle(BeastSTG.STATE_MISSIONSELECTION);
                 game.Press("z");
-                Settle(BeastSTG.STATE_PLAYING);
+                game.Settle(BeastSTG.STATE_PLAYING);
             }
         }
-        Settle(BeastSTG.STATE_ENDING);
+        game.Settle(BeastSTG.STATE_ENDING);
         // The ending waits two seconds before fire ends it.
         Thread.Sleep(2200);
         game.Press("z");
-        Settle(BeastSTG.STATE_TITLE, 5);
+        game.Settle(BeastSTG.STATE_TITLE, 5);
         Assert.Equal("title", Window);
     }
 }

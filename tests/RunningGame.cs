@@ -59,6 +59,20 @@ public sealed class RunningGame : IDisposable
         Assert.True(WaitFor(() => Get<bool>(Beast, "pressedStart") && Engine.windowCollection.getCurrentWindowName() == "title"));
     }
 
+    public com.alrania.engine.statehandling.StateManager States { get { return Get<com.alrania.engine.statehandling.StateManager>(Beast, "stateManager"); } }
+
+    /// <summary>Waits until the state is the current one and the fade into it is over, so it takes input.</summary>
+    public void Settle(int state, double seconds = 15)
+    {
+        Assert.True(WaitFor(() => States.isState(state) && !Engine.transitionManager.isInTransit(), seconds), "state " + state);
+    }
+
+    /// <summary>A window takes input once it has faded in.</summary>
+    public void WindowReady(string name)
+    {
+        Assert.True(WaitFor(() => Engine.windowCollection.getCurrentWindowName() == name && Get<float>(Engine.windowCollection.getCurrentWindow(), "alpha") >= 1), name);
+    }
+
     public Engine Engine { get { return Get<Engine>(Game, "engine"); } }
     public BeastSTG Beast { get { return Get<object>(Game, "engineCallback") as BeastSTG; } }
 

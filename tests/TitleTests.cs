@@ -27,11 +27,16 @@ public class TitleTests
         this.game = game;
     }
 
-    /// <summary>Moves the focus down from where it is by steps (the focus group wraps) and presses Z.</summary>
-    void Choose(int steps)
+    /// <summary>Once the window has faded in, moves the focus down by steps and presses Z.</summary>
+    void Choose(string window, int steps)
     {
-        // A window takes no input while it fades in.
-        System.Threading.Thread.Sleep(500);
+        game.WindowReady(window);
+        Pick(steps);
+    }
+
+    /// <summary>Moves the focus down from where it is by steps (the focus group wraps) and presses Z.</summary>
+    void Pick(int steps)
+    {
         for (int i = 0; i < steps; i++)
         {
             game.Press("Down");
@@ -42,11 +47,6 @@ public class TitleTests
     T Field<T>(object o, string name)
     {
         return RunningGame.Get<T>(o, name);
-    }
-
-    bool IsState(int state)
-    {
-        return Field<com.alrania.engine.statehandling.StateManager>(game.Beast, "stateManager").isState(state);
     }
 
     string Saved(string name)
@@ -60,8 +60,8 @@ public class TitleTests
         Adapters.Install();
         StaticHolder.resources.saveString("0:2:2;3:1:1;", "beastiary");
         game.Restart();
-        Choose(BEASTIARY);
-        Assert.True(RunningGame.WaitFor(() => IsState(BeastSTG.STATE_BEASTIARY)));
+        Choose("title", BEASTIARY);
+        game.Settle(BeastSTG.STATE_BEASTIARY);
         var manager = Field<com.alrania.games.beaststg.beastiary.BeastiaryManager>(game.Beast, "beastiaryManager");
         Assert.Equal(2, manager.hasBeastsUnlocked());
         var beasts = Field<com.alrania.games.beaststg.beastiary.Beast[]>(manager, "beasts");
@@ -69,15 +69,13 @@ public class TitleTests
             && Field<com.alrania.engine.gameobject.GameObject>(beasts[i], "gameObjectToBeDrawn") is var preview
             && preview.active && preview.properties.name == beasts[i].getGameObjectPropertyName();
         Assert.True(RunningGame.WaitFor(() => previewed(0)));
-        // The state takes input once the fade into it is over.
-        System.Threading.Thread.Sleep(1000);
         game.Press("Right");
         Assert.True(RunningGame.WaitFor(() => previewed(3)));
         game.Press("Left");
         Assert.True(RunningGame.WaitFor(() => previewed(0)));
 
         game.Press("z");
-        Assert.True(RunningGame.WaitFor(() => IsState(BeastSTG.STATE_TITLE) && game.Engine.windowCollection.getCurrentWindowName() == "title"));
+        Assert.True(RunningGame.WaitFor(() => game.States.isState(BeastSTG.STATE_TITLE) && game.Engine.windowCollection.getCurrentWindowName() == "title"));
     }
 
     [Fact]
@@ -86,8 +84,8 @@ public class TitleTests
         Adapters.Install();
         StaticHolder.resources.saveHiscores(new[] { new HiscoreEntry { tag = "x", score = 4200, time = 77, stage = "3", difficulty = "Hard", ship = 1 } }, "beasths");
         game.Restart();
-        Choose(UPLOAD);
-        var title = Field<com.alrania.engine.statehandling.StateManager>(game.Beast, "stateManager").getState();
+        Choose("title", UPLOAD);
+        var title = game.States.getState();
         Assert.True(RunningGame.WaitFor(() => Field<bool>(title, "qrCode")));
         Assert.False(game.Engine.windowCollection.isWindowShown());
 
@@ -117,18 +115,18 @@ public class TitleTests
     {
         Adapters.Install();
         game.Restart();
-        Choose(SCREEN_90);
+        Choose("title", SCREEN_90);
         Assert.True(RunningGame.WaitFor(() => Field<bool>(game.Game, "tate") && Field<float>(game.Game, "tateDegrees") == 90 && Saved("rotation") == "90"));
         Assert.Equal("false", Saved("control_rotation"));
 
-        Choose(SCREEN_270_PAD - SCREEN_90);
+        Choose("title", SCREEN_270_PAD - SCREEN_90);
         Assert.True(RunningGame.WaitFor(() => Field<float>(game.Game, "tateDegrees") == 270 && Saved("control_rotation") == "true"));
         Assert.Equal(1, Field<int>(game.Engine.windowInputHelper0, "rotation"));
         Assert.Equal("270", Saved("rotation"));
 
         // The pad is turned now: the menu's "down" is the stick's right.
         game.Restart();
-        Choose(SCREEN_0);
+        Choose("title", SCREEN_0);
         Assert.True(RunningGame.WaitFor(() => !Field<bool>(game.Game, "tate") && Saved("rotation") == "0"));
         Assert.Equal(0, Field<int>(game.Engine.windowInputHelper0, "rotation"));
     }
@@ -138,18 +136,18 @@ public class TitleTests
     {
         Adapters.Install();
         game.Restart();
-        Choose(WALLPAPER);
+        Choose("title", WALLPAPER);
         Assert.True(RunningGame.WaitFor(() => game.Engine.windowCollection.getCurrentWindowName() == "wallpaper"));
-        Choose(1);
+        Choose("wallpaper", 1);
         Assert.True(RunningGame.WaitFor(() => !game.Game.wallPaperOn && Saved("wallpaper") == "off"));
 
         game.Game.wallPaperOn = true;
         game.Restart();
         Assert.False(game.Game.wallPaperOn);
 
-        Choose(WALLPAPER);
+        Choose("title", WALLPAPER);
         Assert.True(RunningGame.WaitFor(() => game.Engine.windowCollection.getCurrentWindowName() == "wallpaper"));
-        Choose(0);
+        Choose("wallpaper", 0);
         Assert.True(RunningGame.WaitFor(() => game.Game.wallPaperOn && Saved("wallpaper") == "on"));
     }
 
@@ -157,9 +155,9 @@ public class TitleTests
     public void Aspect_switches_the_back_buffer_between_16_9_and_4_3()
     {
         game.Restart();
-        Choose(ASPECT);
+        Choose("title", ASPECT);
         Assert.True(RunningGame.WaitFor(() => game.Game.graphics.PreferredBackBufferWidth == 640 && game.Game.graphics.PreferredBackBufferHeight == 480));
-        Choose(0);
+        Choose("title", 0);
         Assert.True(RunningGame.WaitFor(() => game.Game.graphics.PreferredBackBufferWidth == 1280 && game.Game.graphics.PreferredBackBufferHeight == 720));
     }
 
@@ -173,7 +171,7 @@ public class TitleTests
         var controls = Field<ControlConfigScreen>(game.Beast, "controls");
         var player = Field<Player>(game.Beast, "player");
         Assert.Equal((4, 8), (player.fireButton, player.bombButton));
-        Choose(CONTROLS);
+        Choose("title", CONTROLS);
         Assert.True(RunningGame.WaitFor(() => controls.active && !game.Engine.windowCollection.isWindowShown()));
 
         // V is FIRE_4 (9) and X is FIRE_2 (5), both buttons the screen lets you assign.
@@ -201,7 +199,7 @@ public class TitleTests
         StaticHolder.resources.saveString("", "musicVolume");
         game.Restart();
         var volume = Field<VolumeConfigScreen>(game.Beast, "volumeControl");
-        Choose(VOLUME);
+        Choose("title", VOLUME);
         Assert.True(RunningGame.WaitFor(() => volume.active));
 
         game.Press("Right");
@@ -235,8 +233,9 @@ public class TitleTests
                 Assert.True(RunningGame.WaitFor(() => Xdotool("windowfocus --sync " + window) != null && Xdotool("getwindowfocus") == window));
                 System.Threading.Thread.Sleep(3000);
                 game.Press("a");
-                System.Threading.Thread.Sleep(1000);
-                Choose(EXIT);
+                // Its title window fades in before it takes input.
+                System.Threading.Thread.Sleep(1500);
+                Pick(EXIT);
                 Assert.True(program.WaitForExit(20000));
             }
             finally
