@@ -101,6 +101,20 @@ public class InputTests
     }
 
     [Fact]
+    public void A_negative_button_reads_as_not_pressed_in_every_rotation()
+    {
+        var rotated = new RotatedInput();
+        var helper = new W(null);
+        System.Array.Fill(helper.button, true);
+        System.Array.Fill(helper.buttonUnrepeat, true);
+        for (int rotation = RotatedInput.NONE; rotation <= RotatedInput.LEFT; rotation++)
+        {
+            Assert.False(rotated.getRotatedPressed(helper, -1, rotation));
+            Assert.False(rotated.getRotatedUnrepeat(helper, -1, rotation));
+        }
+    }
+
+    [Fact]
     public void Unrepeat_is_true_only_on_the_update_a_press_begins()
     {
         var pad = new InputPlayBackAdapter { button = new bool[W.NUM_BUTTONS] };

@@ -53,6 +53,10 @@ namespace com.alrania.engine.input
 			{
 				return helper.button[button];
 			}
+			if (button < 0)
+			{
+				return false;
+			}
 			return helper.button[buttonConversion[rotation][button]];
 		}
 		
@@ -62,7 +66,7 @@ namespace com.alrania.engine.input
 			{
 				return helper.buttonUnrepeat[button];
 			}
-			// Negative buttons return false here, while getRotatedPressed has no such guard.
+			// Negative buttons (an action with no button) return false here, as in getRotatedPressed.
 			if (button < 0)
 			{
 				return false;
