@@ -53,9 +53,10 @@ namespace GameEngine2D.AdapterImpls
 	        if (isMusic)
 	        {
 	            // A paused song resumes where it stopped instead of restarting, and volume and
-	            // looping are not changed. paused is never cleared, so later calls keep resuming.
+	            // looping are not changed.
 	            if (paused)
 	            {
+	                paused = false;
 	                MediaPlayer.Resume();
 	                return;
 	            }
@@ -86,6 +87,7 @@ namespace GameEngine2D.AdapterImpls
 	    public void stop()
 	    {
 			if(isMusic){
+                paused = false;
                 MediaPlayer.Stop();
 			}else
 			{
