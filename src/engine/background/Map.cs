@@ -279,7 +279,7 @@ namespace com.alrania.engine.background
 
 			if (this.tileProperties[nr] == 8)
 			{
-				if (this.zSortStrategyLayer == layerIndex)
+				if ((this.zSortStrategy != null) && (this.zSortStrategyLayer == layerIndex))
 				{
 					tmpPos.x = position.x;
 					// Sorts by the tile's foot: 16 pixels down plus the tile's own offset value.
