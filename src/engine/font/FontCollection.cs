@@ -64,13 +64,16 @@ namespace com.alrania.engine.font
 			
 			Font font = new Font (font2IOAndroid, name);
 			
-			fonts[index] = font;
+			if (index < MAX_FONTS)
+			{
+				fonts[index] = font;
+				
+				fontNames[index] = name;
+				
+				index++;
+			}
 			
-			fontNames[index] = name;
-			
-			index++;
-			
-			return fonts[index-1];
+			return font;
 		}
 	}
 }
