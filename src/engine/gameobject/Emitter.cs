@@ -136,7 +136,6 @@ namespace com.alrania.engine.gameobject
 			{
 				bulletPatternInitVariables.angle = this.direction;
 			}
-			bulletPatternInitVariables.angle = 0;
 			bulletPatternInitVariables.position.x = position.x;
 			bulletPatternInitVariables.position.y = position.y;
 			bulletPatternInitVariables.position.rotate(direction);
@@ -211,7 +210,7 @@ namespace com.alrania.engine.gameobject
 		public void mirrorY()
 		{
 			mirrored.y = -mirrored.y;
-			direction = 180 - direction;
+			direction = -direction;
 			position.y = -position.y;
 		}
 		
