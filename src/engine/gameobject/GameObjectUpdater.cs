@@ -28,9 +28,6 @@ namespace com.alrania.engine.gameobject
 			tmpGo.relative.value = RelativeType.SCREEN;
 			tmpGo2.relative.value = RelativeType.SCREEN;
 			gravityRunnerTarget = new GravityRunnerTargetTile();
-
-			tmpGo = new GameObject();
-			tmpGo2 = new GameObject();
 		}
 
 		/// <summary>
