@@ -184,7 +184,7 @@ namespace com.alrania.engine.gameobject
 
         // Objects already hit this frame are skipped, so one object takes damage at most once per
         // frame.
-        if (gameObjects[a].active && gameObjects[a].collisionActive && !gameObjects[a].hit)
+        if (gameObjects[a].active && gameObjects[a].collisionActive && !gameObjects[a].hit && gameObjects[a] != gameObject)
         {
           if (doCollide)
           {
