@@ -124,12 +124,20 @@ namespace com.alrania.engine.gameobject.animation
 		public int getWidth(int frameTime)
 		{
 			int frame = getFrameForTime(frameTime);
+			if (frame < 0)
+			{
+				frame = images.Length - 1;
+			}
 			return images[frame].getWidth();
 		}
 
 		public int getHeight(int frameTime)
 		{
 			int frame = getFrameForTime(frameTime);
+			if (frame < 0)
+			{
+				frame = images.Length - 1;
+			}
          return images[frame].getHeight();
 		}
 
