@@ -15,11 +15,11 @@ namespace com.alrania.engine.gameobject.animation.interpolations
     }
     
     /// <summary>
-    /// Spans 0..180 degrees: factor 0.5 gives 1, factor 1 gives 2.
+    /// Spans 0..90 degrees: factor 0.5 gives about 0.29, factor 1 gives 1.
     /// </summary>
     public float getMultiplier( float factor )
     {
-      float degrees = StaticHolder.math.getDegreesOfRadians( factor*(float)StaticHolder.math.getPI() );
+      float degrees = StaticHolder.math.getDegreesOfRadians( factor*(float)( StaticHolder.math.getPI() / 2.0 ) );
       return -StaticHolder.math.cos( degrees ) + 1.0f;
     }
   }
