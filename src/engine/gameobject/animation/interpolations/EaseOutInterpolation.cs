@@ -15,11 +15,11 @@ namespace com.alrania.engine.gameobject.animation.interpolations {
 		}
 		
 		/// <summary>
-		/// Uses a full pi, not pi/2, so this variant peaks at factor 0.5 and returns to 0 at 1.
+		/// Quarter sine: 0 at factor 0, 1 at factor 1.
 		/// </summary>
 		public float getMultiplier (float factor) {
 			
-			float a = StaticHolder.math.getDegreesOfRadians(factor * (float)StaticHolder.math.getPI());
+			float a = StaticHolder.math.getDegreesOfRadians(factor * (float)(StaticHolder.math.getPI() / 2));
 			
 			return StaticHolder.math.sin (a);
 		}
