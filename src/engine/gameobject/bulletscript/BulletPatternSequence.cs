@@ -58,13 +58,14 @@ namespace com.alrania.engine.gameobject.bulletscript
 				index = 0;
 				return;
 			}
-			// Later entries shift down one place; the old last slot keeps a copy and is no longer
-			// counted.
+			// Later entries shift down one place; the old last slot's pattern is cleared and it is
+			// no longer counted.
 			for (int i=idx; i<index-1; i++)
 			{
 				patterns[i] = patterns[i+1];
 				delays[i] = delays[i+1];
 			}
+			patterns[index-1] = null;
 			index--;
 		}
 		public BulletPattern get(int i)
