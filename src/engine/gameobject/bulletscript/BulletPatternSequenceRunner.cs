@@ -53,7 +53,7 @@ namespace com.alrania.engine.gameobject.bulletscript
             if (bulletPatternRunner.update(variables.bulletPatternObject, fireCallBack, variables, backgroundPosition, aimObject))
             {
                 variables.delayCounter--;
-                if (variables.delayCounter == 0)
+                if (variables.delayCounter <= 0)
                 {
                     variables.index++;
                     // The delay for the next index is read before knowing whether a pattern exists
