@@ -228,7 +228,7 @@ namespace com.alrania.engine.gameobject.particles
                     // Never emits more than the free slots.
                     emitCount = mathMin(emitCount, variables.maxParticleCount - activeCount);
                     variables.emissionDelta -= (int)(emitCount * emissionValue);
-                    variables.emissionDelta %= (int)emissionValue;
+                    variables.emissionDelta %= Math.Max(1, (int)emissionValue);
                     addParticles(emitCount,variables);
                 }
             }
