@@ -44,7 +44,7 @@ namespace com.alrania.engine.input {
 		
 		public void setButton(int button)
 		{
-			this.buttons[button] = input.isPressed(button);
+			this.buttons[button] = input.button[button];
 		}
 	}
 }
