@@ -25,11 +25,11 @@ namespace com.alrania.engine.transitions
 		{
 			this.image = image;
 			this.color = color;
-			// Integer division: a 640 wide screen over a 300 wide image gives scaleX 2, not 2.13.
-			scaleX = screenWidth / image.getWidth();
+			// Float division: a 640 wide screen over a 300 wide image gives scaleX 2.13.
+			scaleX = (float)screenWidth / image.getWidth();
 			scaleY = 1;
-			// Only whole strips are counted, so a leftover band at the bottom stays uncovered.
-			numCurtains = screenHeight / image.getHeight();
+			// Strips are counted rounding up, so a leftover band at the bottom is covered too.
+			numCurtains = (screenHeight + image.getHeight() - 1) / image.getHeight();
 			this.interpolation = interpolation;
 		}
 		public void transitionIn(int time, TransitionListener listener)
