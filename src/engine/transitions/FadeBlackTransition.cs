@@ -15,16 +15,16 @@ namespace com.alrania.engine.transitions
         public FadeBlackTransition(Image2D image, int screenWidth, int screenHeight)
         {
             this.image = image;
-            // Integer division, so scaling uses only whole multiples of the image size.
-            scaleX = screenWidth / image.getWidth();
-            scaleY = screenHeight / image.getHeight();
+            // Float division, so the scaled image covers the whole screen.
+            scaleX = (float)screenWidth / image.getWidth();
+            scaleY = (float)screenHeight / image.getHeight();
         }
 
         public FadeBlackTransition(Image2D image, int screenWidth, int screenHeight, int halfTime)
         {
             this.image = image;
-            scaleX = screenWidth / image.getWidth();
-            scaleY = screenHeight / image.getHeight();
+            scaleX = (float)screenWidth / image.getWidth();
+            scaleY = (float)screenHeight / image.getHeight();
             this.presetTime = halfTime;
         }
 
