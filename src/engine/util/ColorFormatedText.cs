@@ -88,6 +88,10 @@ namespace com.alrania.engine.util
 			int end = getNextEnd(text, index + 1);
 			string s = StaticHolder.stringFunctions.getSubstring(index + 1, end, text);
 			string[] ss = StaticHolder.stringFunctions.split(s, ",");
+			if (ss == null || ss.Length < 3)
+			{
+				return color;
+			}
 			
 			int r = StaticHolder.resources.parseIntFromString(StaticHolder.stringFunctions.removeWhitespaces(ss[0]));
 			int g = StaticHolder.resources.parseIntFromString(StaticHolder.stringFunctions.removeWhitespaces(ss[1]));
