@@ -1,4 +1,5 @@
 using com.alrania.engine.util;
+using System.Linq;
 using Xunit;
 
 public class HiscoreTests
@@ -14,5 +15,7 @@ public class HiscoreTests
         Assert.Equal(-1, list.add(50, "E", 0));
         Assert.Equal(new[] { "B", "D", "C" }, new[] { list.getTag(0), list.getTag(1), list.getTag(2) });
         Assert.Equal(new[] { 300, 200, 200 }, new[] { list.getScore(0), list.getScore(1), list.getScore(2) });
+        // Rows pushed down show their new place.
+        Assert.Equal(new[] { "1.  B", "2.  D", "3.  C" }, list.getList().Select(entry => entry.text.Substring(0, 5)));
     }
 }

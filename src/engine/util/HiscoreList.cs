@@ -66,14 +66,15 @@ namespace com.alrania.engine.util
         list[a + 1].difficulty = list[a].difficulty;
         list[a + 1].stage = list[a].stage;
         list[a + 1].selectedProperty = list[a].selectedProperty;
+        list[a + 1].createText(a + 1);
       }
       list[place].score = score;
       list[place].tag = tag;
       list[place].difficulty = difficulty;
       list[place].stage = stage;
       list[place].selectedProperty = selectedProperty;
-      // Only the inserted entry's text is rebuilt; entries moved down keep text created for their
-      // previous place.
+      // The inserted entry's text is rebuilt here; entries moved down are rebuilt for their new
+      // place in the loop above.
       list[place].createText(place);
     }
     
