@@ -244,10 +244,16 @@ namespace com.alrania.engine.windowsystem
             if (textFromCallback)
             {
                 finalText = engineCallback.getText(labelName);
-                // Callback text can change its width, so the size is measured again from the
-                // resolved text.
-                size.x = font.getWidth(finalText.getCharacterIntArray());
-                size.y = font.getHeight("");
+                // Callback text can change its width, so the text size is measured again from the
+                // resolved text. A box size set by setSize is kept.
+                bool sized = size.x != textSize.x || size.y != textSize.y;
+                textSize.x = font.getWidth(finalText.getCharacterIntArray());
+                textSize.y = font.getHeight("");
+                if (!sized)
+                {
+                    size.x = textSize.x;
+                    size.y = textSize.y;
+                }
             }
             else
             {
