@@ -210,8 +210,8 @@ namespace com.alrania.engine.windowsystem
 		}
 
 		/// <summary>
-		/// With an empty stack, or a null entry pushed earlier, returnWindow is null and the reset
-		/// call throws NullReferenceException.
+		/// With an empty stack, or a null entry pushed earlier, returnWindow is null and no window
+		/// is shown.
 		/// </summary>
 		public void showWindowFromStack()
 		{
@@ -221,8 +221,11 @@ namespace com.alrania.engine.windowsystem
 			}
 			
 			WindowComponent returnWindow = popFromStack();
-			returnWindow.reset(engineCallback);
-			returnWindow.setVisible(true);
+			if (returnWindow != null)
+			{
+				returnWindow.reset(engineCallback);
+				returnWindow.setVisible(true);
+			}
 		}
 
 		/// <summary>
