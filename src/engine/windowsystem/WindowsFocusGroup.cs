@@ -58,11 +58,12 @@ namespace com.alrania.engine.windowsystem
 			for ( int i = 0; i < index; i++ ) {
 				if (cancelButtonPressed) {   //If a button in the window is set up as a back button
 					WindowButton b = (WindowButton) components[i];
-					// A "BACK" button does not return, so every "BACK" button in the group plays
-					// the sound and pops the window stack once.
+					// The first "BACK" button in the group plays the sound and pops the window
+					// stack once.
 					if ("BACK".Equals(b.action)) {
 						selectSound.play(50, false);
 						windowCollection.showWindowFromStack();
+						return;
 					}
 					else if (((WindowButton)components[i]).isBackButton) {
 						selectSound.play(50, false);
@@ -130,8 +131,8 @@ namespace com.alrania.engine.windowsystem
 				}
 			}
 			else {
-				if ((componentIndex >= capacity)) {
-					componentIndex = capacity-1;
+				if ((componentIndex >= index)) {
+					componentIndex = index-1;
 					return false;
 				}
 				else if ((componentIndex < 0)) {
@@ -158,8 +159,8 @@ namespace com.alrania.engine.windowsystem
 				}
 			}
 			else {
-				if ((componentIndex >= capacity)) {
-					componentIndex = capacity-1;
+				if ((componentIndex >= index)) {
+					componentIndex = index-1;
 				}
 				else if ((componentIndex < 0)) {
 					componentIndex = 0;
