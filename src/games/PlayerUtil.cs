@@ -19,6 +19,7 @@ namespace com.alrania.games
 		public void getXAndYForReentry(V2 backgroundPosition, float startX, Engine engine, V2 pos) {
 			bool found = false;
 			float nextStartX = startX;
+			float scanEnd = startX + 352;
 			while (!found) {
 				float y = engine.getScene ().getMap ().getLowestStandableForXPosition (backgroundPosition.x + startX);
 				pos.x = backgroundPosition.x + startX;
@@ -26,12 +27,15 @@ namespace com.alrania.games
 				
 				if (y == -1) {
 					// After passing 352 units beyond the first try, it jumps back to 64 left of
-					// the first try and scans on from there. If no column anywhere has ground, the
+					// the first try and scans on from there. Each later pass starts 64 further left
+					// and ends 32 further right. If no column anywhere has ground, the
 					// loop never ends.
 					startX += 32;
-					if (startX > nextStartX + 352) {
+					if (startX > scanEnd) {
 						// Tomt fönster att respawna i. Prova lite till vänster
-						startX = nextStartX - 64;
+						nextStartX -= 64;
+						scanEnd += 32;
+						startX = nextStartX;
 					}
 				} else {
 					found = true;
