@@ -18,6 +18,7 @@ namespace com.alrania.games.beaststg.music {
 		private int timer;
 		private FadedSquare fadedSquare;
 		private int currentSong;
+		private bool stopped = true;
 		/// <summary>
 		/// Slots 3 and 7 to 9 are never filled; playing them throws a NullReferenceException.
 		/// </summary>
@@ -36,14 +37,16 @@ namespace com.alrania.games.beaststg.music {
 		}
 		public void stop() {
 			this.engine.musicCollection.stopAll();
+			stopped = true;
 		}
 		public void play(int song) {
 			// Asking for the song already playing does not restart it or show its title again.
-			// currentSong starts at 0, so the first play of MAP_SONG is skipped.
-			if (song == currentSong) {
+			// After stop, or before the first play, the requested song always starts.
+			if (song == currentSong && !stopped) {
 				return;
 			}
 			songs[song].song.play(1, true);
+			stopped = false;
 			// The title stays for 240 updates.
 			timer = 240;
 			currentSong = song;
