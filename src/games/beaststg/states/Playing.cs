@@ -264,7 +264,11 @@ namespace com.alrania.games.beaststg.states
 	        pickups.z = go.z;
           
 	        GameObject newGo = e.gameObjectManager.addObject(4, pickups, nullScript);
-	        newGo.animationRunnerVariables.setAnimation(1);
+
+	        if (newGo != null)
+	        {
+		        newGo.animationRunnerVariables.setAnimation(1);
+	        }
         }
         
         /// <summary>
