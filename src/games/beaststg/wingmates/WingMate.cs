@@ -56,6 +56,10 @@ namespace com.alrania.games.beaststg.wingmates {
 			this.active = true;
 			// The ship is created in object layer 2 and its bullets in layer 3 (see fire).
 			this.wingmate = this.engine.gameObjectManager.addObject(2, this.init, this.nullscript);
+			if (this.wingmate == null) {
+				this.active = false;
+				return;
+			}
 			this.wingmate.position.x = x;
 			this.wingmate.position.y = y;
 			// Ship type 0 always starts upright; other types start at the facing angle given to
