@@ -60,7 +60,7 @@ namespace com.alrania.games.feathered {
 				createMainBullet(-20, -12, engine, -32);
 				createMainBullet(-20, 12, engine, 32);
 			}
-			if (pow == 4) {
+			if (pow >= 4) {
 				createMainBullet(-22, -14, engine, -36);
 				createMainBullet(-22, 14, engine, 36);
 			}
