@@ -53,7 +53,7 @@ namespace com.alrania.games.feathered
                 createMainBullet(-20, -16, engine);
                 createMainBullet(-20, 16, engine);
             }
-            if (pow == 3)
+            if (pow >= 3)
             {
                 createMainBullet(-40, -24, engine);
                 createMainBullet(-40, 24, engine);
