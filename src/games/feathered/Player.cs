@@ -172,11 +172,11 @@ namespace com.alrania.games.feathered
 			}
 
 			// This clears enemies (type 1) and type 0 objects within 200 every frame the bomb
-			// lasts, and turns collision back on when it ends.
+			// lasts, and turns collision back on when it ends unless the player is still invulnerable.
 			if (smartBombGoing > 0)
 			{
 				smartBombGoing--;
-				if (smartBombGoing == 0)
+				if (smartBombGoing == 0 && undead == 0)
 				{
 					player.collisionActive = true;
 				}
