@@ -237,11 +237,15 @@ namespace com.alrania.games.flowers {
                 if (seedType == STANDABLE_NACKROS || seedType == STANDABLE_THORN) {
                     removeStand();
                     tmp = engine.gameObjectManager.addObject(0, mainFlowers, script);
-                    addStand(tmp);
+                    if (tmp != null) {
+                        addStand(tmp);
+                    }
                 }else {
                     removeShield();
                     tmp = engine.gameObjectManager.addObject(2, mainFlowers, script);
-                    addShield(tmp);
+                    if (tmp != null) {
+                        addShield(tmp);
+                    }
                 }
             } else {
                 tmp = engine.gameObjectManager.addObject(4, mainFlowers, script);
