@@ -32,13 +32,16 @@ namespace com.alrania.games.flowers{
 		
 		/// <summary>
 		/// Starts at the slot for keyNumber and steps to the next closed door if it is already
-		/// open, so a repeated key opens the following door. Runs past the end if every later door
-		/// is open or a slot is null.
+		/// open, so a repeated key opens the following door. Returns -1 if no later closed door
+		/// exists.
 		/// </summary>
 		int openDoor(int keyNumber, Engine e, GameObject doorAnimation, Script script){
 			int i = keyNumber;
-			while(doors[i].isOpen()){
+			while(i < doors.Length && (doors[i] == null || doors[i].isOpen())){
 				i++;
+			}
+			if(i >= doors.Length){
+				return -1;
 			}
 			this.doors[i].clear(e,doorSize);
 			// Tile to pixel at 16 per tile, e.g. tile (3,2) puts the animation at (54,32).
@@ -51,6 +54,9 @@ namespace com.alrania.games.flowers{
 		
 		public void getWorldPosAndOpenDoor(Engine e, int keyNumber, V2 pos, GameObject doorAnimation, Script script){
 			int realKeyNumber = openDoor(keyNumber,e, doorAnimation, script);
+			if(realKeyNumber < 0){
+				return;
+			}
 			pos.x = doors[realKeyNumber].position.x*16+6;
 			// One tile below the door's top, e.g. tile y 2 gives 48.
 			pos.y = doors[realKeyNumber].position.y*16+16;
