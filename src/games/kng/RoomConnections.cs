@@ -56,9 +56,8 @@ namespace com.alrania.games.kng
 
 		public virtual RoomConnection getConnectionFor(int direction, int screenX, int screenY)
 		{
-			// Scans the whole array, not just currentIndex. Every exit slot must be filled before
-			// any lookup, or a null slot will throw.
-			for (int i = 0; i < this.roomConnections.Length; i++)
+			// Scans only the exits added so far, up to currentIndex, so unfilled slots are skipped.
+			for (int i = 0; i < this.currentIndex; i++)
 			{
 				if (this.roomConnections[i].direction == direction)
 				{
