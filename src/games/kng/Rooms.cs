@@ -192,7 +192,7 @@ namespace com.alrania.games.kng
             engine.gameObjectManager.clearAll();//All previous world gameobjects etc... is removed
             engine.loadAndShowScene(nameFile, gameObjectInitsToKeepTrackOf);
             // Doors are opened after loading so door animations land in the new scene.
-            getRoom(currentWorld, currentRoom).openDoors(engine, doorAnimation, doorAnimationScript);
+            rooms[getRoomNumberInArray()].openDoors(engine, doorAnimation, doorAnimationScript);
         }
 
         public String getSceneFilenameFor(int world, int room)
@@ -233,6 +233,11 @@ namespace com.alrania.games.kng
 
         public int getRoomNumberInArray()
         {
+            // Test room 99 is stored directly in slot 99.
+            if (this.currentRoom == 99)
+            {
+                return 99;
+            }
             return this.currentRoom + this.currentWorld * Rooms.NUM_ROOMS_PER_WORLD;
         }
     }
