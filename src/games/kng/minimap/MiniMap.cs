@@ -209,7 +209,7 @@ namespace com.alrania.games.kng.minimap {
 			x += ((int)(position.x + 0) / 352);
 			y += ((int)(position.y + 0) / 192);
 			// Adding 16 marks the cell visited; the check keeps it from being added twice.
-			if (getTile(x, y).getTile() < 16) {
+			if (map[x][y] != null && getTile(x, y).getTile() < 16) {
 				map[x][y].setTile(getTile(x, y).getTile() + 16);
 			}
 			// Alpha bounces between 0 and 1 in steps of 0.04, making the marker pulse.
