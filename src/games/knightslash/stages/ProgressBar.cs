@@ -23,7 +23,7 @@ namespace com.alrania.games.knightslash.stages {
 		/// </summary>
 		public void draw(int time, int maxTime) {
 			int y = 820;
-			int width = maxTime * progressBarWidth / 600;
+			int width = (maxTime / 600) * progressBarWidth;
 			int progressBarY = 40;
 
 			// Progress starts counting after the first 60 ticks. For time 930 and maxTime 1800
