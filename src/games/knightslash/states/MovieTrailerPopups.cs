@@ -54,9 +54,8 @@ namespace com.alrania.games.knightslash.states
         public void update(StateManager stateManager, Engine engine, WindowInputHelper[] inputAdapters)
         {
             counter++;
-            // A new caption every 300 frames. index is never bounded, so the array runs out after
-            // the tenth caption, "NOW!".
-            if (counter == 300)
+            // A new caption every 300 frames, until the tenth caption, "NOW!", has been shown.
+            if (counter == 300 && index < titleText.Length)
             {
                 popup.set(titleText[index].getColoredText(), 400, 100, 60);
                 counter = 0;
