@@ -180,8 +180,8 @@ namespace com.alrania.games.pig {
 			// * has platforms appear once distances are reached */
 			next++;
 			// distance index is timer / 10800, so it moves one entry every three minutes at 60
-			// frames per second; with 40 entries it runs past the table after 120 minutes.
-			if (next == distance[timer / (60 * 60 * 3)]) {
+			// frames per second; after 120 minutes it stays on the last of the 40 entries.
+			if (next == distance[System.Math.Min(timer / (60 * 60 * 3), distance.Length - 1)]) {
 				// * choose a random platform index to appear */
 				int indexMain = add();
 
