@@ -644,7 +644,7 @@ namespace com.alrania.games.zombie
                 giveScore(go);
                 return;
             }
-            else if ("barrel_make_hole_in_wall.g2d".Equals(go.lastHitBy.propertiesName))
+            else if ("barrel_make_hole_in_wall.g2d".Equals(go.propertiesName))
             {
                 e.particleEffectManager.activate("carexplosion", go.position.x, go.position.y - 24, go.z + 0.5f);
                 return;
