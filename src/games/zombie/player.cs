@@ -528,9 +528,9 @@ namespace com.alrania.games.zombie
 					clipChangeCounter--;
 					if (clipChangeCounter == 0)
 					{
-						// A finished clip change gives only 1 round, not a full clip. Pistol shots
+						// A finished clip change refills the whole clip. Pistol shots
 						// never consume it.
-						ammoLeft = 1;
+						refillAmmo();
 						currentWeapon.setIdleAnimation(playerTorso);
 					}
 				}
