@@ -65,6 +65,7 @@ namespace com.alrania.games.zombie.shop
 		{
 			// Assigning an item clears the bought and unavailable flags.
 			this.item = item;
+			this.level = level;
 			
 			isBought = false;
 			unavailable = false;
@@ -188,8 +189,8 @@ namespace com.alrania.games.zombie.shop
 		public bool playerBought (Player player)
 		{
 			// A purchase needs the holder not yet bought, available, and enough coins for the cost
-			// at level 0.
-			if (!isBought && !unavailable && player.coins >= getItem().getCost(0))
+			// at the holder's level.
+			if (!isBought && !unavailable && player.coins >= getItem().getCost(level))
 			{
 				getItem().playerBought (player);
 				
