@@ -175,6 +175,9 @@ namespace com.alrania.games.zombie.states
 			// if one should continue the game:
 			if(continueGame == 1) {
 				stage = zombie.getContinueData().stage;
+				if(stage == 10 || stage == -1) {
+					stage = 0;
+				}
 				newGameCheck = false;
 			}
 			scoreDisplayManager.clear();
