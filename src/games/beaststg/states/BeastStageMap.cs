@@ -73,7 +73,7 @@ namespace com.alrania.games.beaststg.states
         public void init(Engine engine, StateResult result)
         {
             this.musicHandler.stop();
-            this.musicHandler.play(0);
+            this.musicHandler.play(MusicHandler.MAP_SONG);
             this.result.set(result);
             this.stage = result.get(1);
             engine.gameObjectManager.clearAll();

@@ -291,7 +291,7 @@ namespace com.alrania.games.beaststg.states
             int pearlX = result.get(3);
 
             // Cycles through three tracks starting at 4. Stages 0, 3 and 6 share a track.
-            musicHandler.play(4 + (currentStage % 3));
+            musicHandler.play(MusicHandler.GAMEPLAY_SONG_1 + (currentStage % 3));
 
             timeToScroll = TIME_BEFORE_SCROLL_STARTS;
 

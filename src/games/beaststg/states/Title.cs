@@ -152,8 +152,8 @@ namespace com.alrania.games.beaststg.states
             tmpHiscoreText.reset();
             tmpHiscoreTextRow2.reset();
 
-            musicHandler.stopUnless(1);
-            musicHandler.play(1);
+            musicHandler.stopUnless(MusicHandler.TITLE_SONG);
+            musicHandler.play(MusicHandler.TITLE_SONG);
 
             timeBeforeShowingHiscore = 60;
 
