@@ -65,7 +65,7 @@ namespace com.alrania.games.beaststg.states
             if (inputAdapters[0].isPressedUnrepeated(4))
             {
                 changeSound.play(1, false);
-                stateManager.change(4, result);
+                stateManager.change(BeastSTG.STATE_MISSIONSELECTION, result);
             }
             commonBackground.update(-0.5f);
         }

@@ -24,7 +24,7 @@ namespace com.alrania.games.beaststg.states {
 			// OK leaves the gallery. Browsing is enabled only when more than one beast is
 			// unlocked.
 			if (inputAdapters[0].isPressedUnrepeated(WindowInputHelper.OK)) {
-				stateManager.change(0, null);
+				stateManager.change(BeastSTG.STATE_TITLE, null);
 			}
 
 			if (manager.hasBeastsUnlocked() > 1) {

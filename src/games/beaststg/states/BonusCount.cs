@@ -125,10 +125,10 @@ namespace com.alrania.games.beaststg.states {
 				if (bonusEndCounter == 0) {
 					// A new stage of 7 goes to state 7; any other goes to state 6.
 					if (newStage == 7) {
-						stateManager.change(7, result);
+						stateManager.change(BeastSTG.STATE_ENDING, result);
 					}
 					else {
-						stateManager.change(6, result);
+						stateManager.change(BeastSTG.STATE_MAP, result);
 					}
 				}
 			}

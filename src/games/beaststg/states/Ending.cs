@@ -29,7 +29,7 @@ namespace com.alrania.games.beaststg.states
 			// Input is ignored for the first 120 frames so a held fire button does not skip the
 			// ending.
 			if (showPressFireCounter > 120 && inputAdapters[0].isPressedUnrepeated(4)) {
-				stateManager.change(0, result);
+				stateManager.change(BeastSTG.STATE_TITLE, result);
 			}
 			commonBackground.update(-0.5f);
 		}

@@ -65,7 +65,7 @@ namespace com.alrania.games.beaststg.states
 				
 				this.missionManager.setActive(this.selected);
 
-				stateManager.change(1, this.result);
+				stateManager.change(BeastSTG.STATE_PLAYING, this.result);
 			}
 
 			if(inputAdapters[0].isPressedUnrepeated(0)){

@@ -155,7 +155,7 @@ namespace com.alrania.games.beaststg.states
 
                 if (gameOver == 0)
                 {
-                    stateManager.change(0, null);
+                    stateManager.change(BeastSTG.STATE_TITLE, null);
                     return;
                 }
             }
@@ -228,7 +228,7 @@ namespace com.alrania.games.beaststg.states
                     stageResult.add(7, missionManager.getFullfillmentStatus());
                     stageResult.add(8, missionManager.getMissionType().getType());
                     stageResult.add(9, missionManager.getMissionReward());
-                    stateManager.change(3, stageResult);
+                    stateManager.change(BeastSTG.STATE_BONUSCOUNT, stageResult);
                 }
             }
         }

@@ -101,7 +101,7 @@ namespace com.alrania.games.beaststg.states
 				this.result.add(1, 0);
 
 				changeSound.play(1, false);
-				stateManager.change(6, this.result);
+				stateManager.change(BeastSTG.STATE_MAP, this.result);
 			}
 
 			commonBackground.update(-0.5f);

@@ -222,12 +222,12 @@ namespace com.alrania.games.beaststg.states
             else if ("start".Equals(parameter))
             {
                 engine.windowCollection.showWindow("", true);
-                stateManager.change(2, null);
+                stateManager.change(BeastSTG.STATE_SHIPSELECT, null);
             }
             else if ("beastiary".Equals(parameter))
             {
                 engine.windowCollection.showWindow("", true);
-                stateManager.change(5, null);
+                stateManager.change(BeastSTG.STATE_BEASTIARY, null);
             }
             else if ("exit".Equals(parameter))
             {
