@@ -1,7 +1,7 @@
 namespace com.alrania.engine.scene {
 	/// <summary>
-	/// Names of object templates to track. Names are compared by exact match, and adding beyond
-	/// capacity throws.
+	/// Names of object templates to track. Names are compared by exact match, a null name (a group
+	/// object's) matches none, and adding beyond capacity throws.
 	/// </summary>
 	public class GameObjectInitsToKeepTrackOf {
 		private int index;
@@ -14,7 +14,7 @@ namespace com.alrania.engine.scene {
 		}
 		public bool shouldTrack(string name) {
 			for (int i = 0; i < this.index; i++) {
-				if (name.Equals(this.names[i])) {
+				if (string.Equals(name, this.names[i])) {
 					return true;
 				}
 			}

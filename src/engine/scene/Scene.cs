@@ -155,7 +155,7 @@ namespace com.alrania.engine.scene
 				gameObjectInit.extraInteger = s.readInt();
 				gameObjectInits[i] = gameObjectInit;
 				
-				if(gameObjectInitsToKeepTrackOf != null && gameObjectInit.gameObjectFilename != null && gameObjectInitsToKeepTrackOf.shouldTrack(gameObjectInit.gameObjectFilename)) {
+				if(gameObjectInitsToKeepTrackOf != null && gameObjectInitsToKeepTrackOf.shouldTrack(gameObjectInit.gameObjectFilename)) {
 					numOfTrackedGameObjects++;
 				}
 				
@@ -166,7 +166,7 @@ namespace com.alrania.engine.scene
 			if(gameObjectInitsToKeepTrackOf != null) {
 				trackedGameObjectInits = new TrackedGameObjectInits(numOfTrackedGameObjects);
 				for(int i = 0; i < gameObjectInitsLength; i++) {
-					if(gameObjectInits[i].gameObjectFilename != null && gameObjectInitsToKeepTrackOf.shouldTrack(gameObjectInits[i].gameObjectFilename)) {
+					if(gameObjectInitsToKeepTrackOf.shouldTrack(gameObjectInits[i].gameObjectFilename)) {
 				    	trackedGameObjectInits.add(i);
 				    	gameObjectInits[i].destroyedOrPickedUpTrackerIndex = i;
 				    	gameObjectInits[i].destroyedOrPickedUpTracker = trackedGameObjectInits;
