@@ -365,13 +365,12 @@ namespace com.alrania.engine.gameobject {
 		}
 
 		/// <summary>
-		/// Deactivates only the first active sequence it finds, not all of them.
+		/// Deactivates every active sequence.
 		/// </summary>
 		public void clearBulletPatterns () {
 			for (int j = 0; j < 20; j++) {
 				if (bulletPatternSequenceVariables[j].active) {
 					bulletPatternSequenceVariables[j].active = false;
-					break;
 				}
 			}
 		}
