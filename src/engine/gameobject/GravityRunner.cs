@@ -113,7 +113,6 @@ namespace com.alrania.engine.gameobject
 						gameObject.position.y -= yDiff;
 						state = STANDING;
 						standingOnBottom = gravityRunnerTarget.setStandingAtBottom(x, y);
-						impact(gameObject);
                     
 						if (!gameObject.dead && !overrideGravityAnimations)
 						{
@@ -126,6 +125,9 @@ namespace com.alrania.engine.gameobject
 								gameObject.animationRunnerVariables.setAnimation(lastAnimation, lastAnimationType);
 							}
 						}
+						// Runs after the animation is restored, so a bounce saves that animation and
+						// rises in the jump animation.
+						impact(gameObject);
 					}
 				}
 				else if (state == STANDING)
