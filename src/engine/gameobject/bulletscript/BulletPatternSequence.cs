@@ -68,13 +68,16 @@ namespace com.alrania.engine.gameobject.bulletscript
 			patterns[index-1] = null;
 			index--;
 		}
+		/// <summary>
+		/// Past the last slot there is no pattern and no delay, so a full sequence ends or loops.
+		/// </summary>
 		public BulletPattern get(int i)
 		{
-			return patterns[i];
+			return i < patterns.Length ? patterns[i] : null;
 		}
 		public int getDelay(int i)
 		{
-			return delays[i];
+			return i < delays.Length ? delays[i] : 0;
 		}
 		public void setDelay(int idx, int newDelay)
 		{
