@@ -50,7 +50,7 @@ namespace com.alrania.games.knightslash.stages {
 			boardPieces.position.x = x;
 			boardPieces.position.y = y;
 			boardPieces.animationRunnerVariables.animation = 11; // Dragon in box
-			engine.gameObjectManager.addObject(GameObjectManager.NON_INTERACITVE, boardPieces, script);
+			engine.gameObjectManager.addObject(tile.alpha == 1 ? 0 : 20, GameObjectManager.NON_INTERACITVE, boardPieces, script, null);
 		}
 		
 		public PlatformSpecial[] getPlatformSpecialTab() {
