@@ -50,9 +50,9 @@ namespace com.alrania.engine.gameobject
 
 			this.gameObjectProperties[index] = new GameObjectProperties();
 			// The collection passes itself into load, so a file can request other properties while
-			// it is loading.
-			this.gameObjectProperties[index].load(this.resources, goName, this.animatedObjectCollection, this.animatedImageCollection, this.scriptCollection, this);
+			// it is loading. The name is recorded first, so a request back for this file finds it.
 			this.gameObjectPropertiesFileNames[index] = goName;
+			this.gameObjectProperties[index].load(this.resources, goName, this.animatedObjectCollection, this.animatedImageCollection, this.scriptCollection, this);
 
 			return this.gameObjectProperties[index];
 		}
