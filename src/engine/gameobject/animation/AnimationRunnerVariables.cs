@@ -24,6 +24,8 @@ namespace com.alrania.engine.gameobject.animation
 		public int type = -1;
 	    public int after = NO_AFTER;
 		bool overrideGravityAnimations;
+		// True while a ONCE_STAND animation holds at its end, so its end sound plays only once.
+		bool holdingAtEnd;
 
 
 		public void clear(){
@@ -51,12 +53,14 @@ namespace com.alrania.engine.gameobject.animation
 				// tick, so it sits at the end of the animation.
 				this.frame = frames.Length - 2;
 				this.time = frames[this.frame +1].time ;
+				holdingAtEnd = false;
 			}
 
 			// time is -1 after a reset and becomes 0 on the first update, so frame 0's sound plays
 			// once at the start.
 			if(this.time == 0){
 				frames[this.frame].playSound();
+				holdingAtEnd = false;
 			}
 
 			this.time++;
@@ -90,9 +94,14 @@ namespace com.alrania.engine.gameobject.animation
 				        else if (animationType == AnimationRunnerVariables.ONCE_STAND)
 				        {
 				            // Steps back to the last shown frame and one tick earlier, so the next
-				            // update reaches the end again and the runner holds there.
+				            // update reaches the end again and the runner holds there, silently.
 				            this.frame--;
 				            this.time--;
+				            if (holdingAtEnd)
+				            {
+				                return false;
+				            }
+				            holdingAtEnd = true;
 				        }
 				        else if (animationType == AnimationRunnerVariables.ONCE_REMOVE)
 				        {
