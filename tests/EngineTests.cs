@@ -86,16 +86,18 @@ public class EngineTests
     {
         var go = new GameObject();
         GravityRunner gravity = go.gravityRunner;
+        var camera = new V2();
+        var ground = new Ground();
         gravity.init(new GravityRunner { active = true, fallAnimation = 1, jumpAnimation = 2, impactAction = GravityRunner.IMPACT_ACTION_BOUNCE }, go);
         for (int frame = 0; frame < 100 && !gravity.isJumping(); frame++)
         {
-            gravity.update(go, new V2(), new Ground(), true);
+            gravity.update(go, camera, ground, true);
         }
         Assert.True(gravity.isJumping());
         Assert.Equal(2, go.animationRunnerVariables.animation);
         for (int frame = 0; frame < 300; frame++)
         {
-            gravity.update(go, new V2(), new Ground(), true);
+            gravity.update(go, camera, ground, true);
         }
         Assert.True(gravity.isStanding());
         Assert.Equal(0, go.animationRunnerVariables.animation);
